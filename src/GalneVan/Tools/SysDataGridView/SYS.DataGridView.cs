@@ -6,8 +6,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing.Drawing2D;
 using GalneVan.Library;
-using GalneVan.Utilities.SysMessageBox;
-using GalneVan.Utilities.MsgBoxLanguages;
 using Logger;
 
 
