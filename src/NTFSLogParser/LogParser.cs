@@ -521,11 +521,9 @@ namespace NTFSLogParser
         {
             try
             {
-                // The handle is closed and then also passed to FreeCoTaskMem.
                 if (IntPtr.Zero != this.m_deviceHandle)
                 {
                     CloseHandle(this.m_deviceHandle);
-                    Marshal.FreeCoTaskMem(this.m_deviceHandle);
                 }
                 if (this.m_dictPgLstSeqNotoOffset != null && this.m_dictPgLstSeqNotoOffset.Count > 0)
                 {
@@ -660,10 +658,10 @@ namespace NTFSLogParser
                     ulong ulMove = 0;
                     this.m_objHelper.moveptr(this.m_deviceHandle, offsetInLogFile, 0, ref ulMove);
                     retVal = true;
-                    // Record reading covers progress 10 to 100. Because of precedence this is
-                    // 90*index + 1 over the page count, not 90*(index + 1). For example, index 4
-                    // of 10 pages gives 10 + 361/10 = 46.
-                    this.m_iPercentage = 10 + ((90 * this.m_iCurrPageIndx + 1) / m_arrPgOffsetsinSeq.Count);
+                    // Record reading covers progress 10 to 100: 90*(index + 1) over the page
+                    // count. For example, index 4 of 10 pages gives 10 + 450/10 = 55, and the
+                    // last page gives 100.
+                    this.m_iPercentage = 10 + ((90 * (this.m_iCurrPageIndx + 1)) / m_arrPgOffsetsinSeq.Count);
                     if (m_iPercentage > 0)
                     {
                         if (this.m_iPrevPercentage < this.m_iPercentage)
@@ -752,9 +750,6 @@ namespace NTFSLogParser
                             this.ClearResources();
                             break;
                         }
-                        // ulMove is counted rather than read back, so the offset passed to
-                        // readPage is one page past the position where the header was read.
-                        ulMove += (ulong)this.PageSize;
                         // readPage returning false on a missing signature ends indexing at the
                         // first page that has none.
                         MemoryStream msPageBlock = new MemoryStream(pByteLogFileData);
@@ -764,6 +759,9 @@ namespace NTFSLogParser
                         {
                             break;
                         }
+                        // ulMove is counted rather than read back: the page just indexed starts
+                        // at ulMove, the next one a page further.
+                        ulMove += (ulong)this.PageSize;
                         this.m_objHelper.moveptr(this.m_deviceHandle, 3584, 1, ref ulMoveRec);
 
                         brPageBlock.Close();

@@ -1,0 +1,88 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Threading;
+using NTFSLogParser;
+using Xunit;
+
+namespace NTFSLogAnalyzer.Tests
+{
+    public class PartitionHandlerTests
+    {
+        private readonly TestVolume m_volume = Volumes.Scenario;
+
+        /// <summary>Runs an analysis of E, copying each row found, and returns them with the progress seen</summary>
+        private static List<Dictionary<string, object>> Analyze(PartitionHandler handler, List<int> percents)
+        {
+            List<Dictionary<string, object>> rows = new List<Dictionary<string, object>>();
+            PartitionHandler.RecordFoundEvent onRow = row => rows.Add(row.Table.Columns.Cast<DataColumn>().ToDictionary(c => c.ColumnName, c => row[c]));
+            PartitionHandler.updatePercentage onPercent = p => percents.Add(p);
+            handler.recordFound += onRow;
+            handler.updatePercent += onPercent;
+            handler.AnalyzeLogFile("E");
+            handler.recordFound -= onRow;
+            handler.updatePercent -= onPercent;
+            return rows;
+        }
+
+        private static Dictionary<string, object> Single(List<Dictionary<string, object>> rows, string operation, string name)
+        {
+            return rows.Single(r => (string)r["Operation"] == operation && (string)r["Name"] == name);
+        }
+
+        [Fact]
+        public void GetAllDrivesInfo_ListsEachVolumeWithItsTypeAndSize()
+        {
+            DataTable drives = new PartitionHandler().getAllDrivesInfo();
+
+            Assert.Equal(new object[] { "E", "NTFS", 2UL }, drives.Select("DriveLetter = 'E'")[0].ItemArray);
+            Assert.Equal(new object[] { "F", "MSDOS5.0", 0UL }, drives.Select("DriveLetter = 'F'")[0].ItemArray);
+        }
+
+        [Fact]
+        public void AnalyzeLogFile_ReportsCreatedRenamedAndDeletedFiles()
+        {
+            List<int> percents = new List<int>();
+            List<Dictionary<string, object>> rows = Analyze(new PartitionHandler(), percents);
+
+            Dictionary<string, object> report = Single(rows, "Created", "report.txt");
+            Assert.Equal("65", report["ID"]);
+            Assert.Equal(@"E:\Docs", report["Folder Path"]);
+            Assert.Equal(true, report["IsFile"]);
+            Assert.Equal(m_volume.Time(2), report["Created"]);
+            Assert.Equal(TestVolume.READONLY_ARCHIVE, report["Attributes"]);
+            Assert.Equal(true, Single(rows, "Created", "Docs")["IsDir"]);
+            Assert.Equal(@"E:\", Single(rows, "Created", "Docs")["Folder Path"]);
+            Assert.Equal(@"E:\", Single(rows, "Created", "notes.txt")["Folder Path"]);
+            Assert.Equal("notes.txt", Single(rows, "Renamed", "todo.txt")["Old Name"]);
+            Assert.Equal(m_volume.Time(4), Single(rows, "Deleted", "temp.dat")["Created"]);
+            Assert.DoesNotContain(rows, r => (string)r["Name"] == "keep.txt");
+            Assert.Equal(100, percents.Last());
+        }
+
+        [Fact]
+        public void StopAnalysis_EndsTheRunEarlyAndANewRunGoesToTheEnd()
+        {
+            PartitionHandler handler = new PartitionHandler();
+            PartitionHandler.updatePercentage stopOnFirst = null;
+            stopOnFirst = p =>
+            {
+                handler.updatePercent -= stopOnFirst;
+                Thread stopper = new Thread(() => handler.StopAnalysis());
+                stopper.Start();
+                stopper.Join();
+            };
+            handler.updatePercent += stopOnFirst;
+            List<int> percents = new List<int>();
+            List<Dictionary<string, object>> rows = Analyze(handler, percents);
+            Assert.True(percents.Last() < 100);
+            Assert.Empty(rows);
+
+            percents.Clear();
+            rows = Analyze(handler, percents);
+            Assert.Equal(100, percents.Last());
+            Assert.Equal(6, rows.Count);
+        }
+    }
+}
