@@ -10,7 +10,6 @@ using Logger;
 using NTFSLogAnalyzer.Model;
 using NTFSLogAnalyzer.Views;
 using PrinoVex.Gadgets;
-using PrinoVex.UIFramework;
 using System.Diagnostics;
 using NTFSLogAnalyzer.Model.DataAccessLayer;
 

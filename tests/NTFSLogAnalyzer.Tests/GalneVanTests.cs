@@ -47,15 +47,18 @@ namespace NTFSLogAnalyzer.Tests
         [Fact]
         public void SortGridViewTable_FirstClickAscendingSecondDescending()
         {
-            DataTable table = MakeTable();
-            table.Rows.Add("0.txt", "63", "first");
-            SysDataGridView grid = new SysDataGridView();
-            grid.SetVirtualDataSource(table);
+            Ui.Run(() =>
+            {
+                DataTable table = MakeTable();
+                table.Rows.Add("0.txt", "63", "first");
+                SysDataGridView grid = new SysDataGridView();
+                grid.SetVirtualDataSource(table);
 
-            grid.sortGridViewTable("Name");
-            Assert.Equal("0.txt", table.Rows[0]["Name"]);
-            grid.sortGridViewTable("Name");
-            Assert.Equal("b,c.txt", table.Rows[0]["Name"]);
+                grid.sortGridViewTable("Name");
+                Assert.Equal("0.txt", table.Rows[0]["Name"]);
+                grid.sortGridViewTable("Name");
+                Assert.Equal("b,c.txt", table.Rows[0]["Name"]);
+            });
         }
     }
 }

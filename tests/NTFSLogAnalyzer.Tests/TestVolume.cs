@@ -9,8 +9,8 @@ namespace NTFSLogAnalyzer.Tests
     /// <summary>
     /// Makes a real NTFS volume image with mkntfs, then writes into it the FILE records of its
     /// folders and files and RCRD pages of $LogFile that log what the tests expect to find:
-    /// folder Docs in the root; report.txt created in Docs and notes.txt in the root; notes.txt
-    /// renamed to todo.txt; temp.dat created in Docs and deleted; a logged delete of keep.txt,
+    /// folder Docs in the root; report.txt created in Docs, notes.txt in the root and temp.dat in
+    /// Docs; notes.txt renamed to todo.txt; temp.dat deleted; a logged delete of keep.txt,
     /// whose FILE record still holds that name and creation time.
     /// </summary>
     public class TestVolume
@@ -68,8 +68,8 @@ namespace NTFSLogAnalyzer.Tests
             Transaction(Op(2, FileRecord(DOCS, ROOT, "Docs", Minute(1), 0x10000000, 0, true)));
             Transaction(Op(2, FileRecord(REPORT, DOCS, "report.txt", Minute(2), ARCHIVE, READONLY_ARCHIVE, false)));
             Transaction(Op(2, FileRecord(NOTES, ROOT, "notes.txt", Minute(3), ARCHIVE, ARCHIVE, false)));
-            Transaction(Op(15, IndexEntry(NOTES, ROOT, "notes.txt", Minute(3))), Op(14, IndexEntry(NOTES, ROOT, "todo.txt", Minute(3))));
             Transaction(Op(2, FileRecord(TEMP, DOCS, "temp.dat", Minute(4), ARCHIVE, ARCHIVE, false)));
+            Transaction(Op(15, IndexEntry(NOTES, ROOT, "notes.txt", Minute(3))), Op(14, IndexEntry(NOTES, ROOT, "todo.txt", Minute(3))));
             Transaction(Op(15, IndexEntry(TEMP, DOCS, "temp.dat", Minute(4))), Op(3, new byte[0]));
             Transaction(Op(15, IndexEntry(KEEP, DOCS, "keep.txt", Minute(5))), Op(3, new byte[0]));
             return this;

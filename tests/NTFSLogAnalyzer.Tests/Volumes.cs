@@ -9,7 +9,7 @@ namespace NTFSLogAnalyzer.Tests
     /// </summary>
     public static class Volumes
     {
-        public static readonly string Dir = Path.Combine(Path.GetTempPath(), "ntfslog-tests-" + Guid.NewGuid().ToString("N"));
+        public static readonly string Dir = Environment.GetEnvironmentVariable("NTFS_TEST_DIR") ?? Path.Combine(Path.GetTempPath(), "ntfslog-tests-" + Guid.NewGuid().ToString("N"));
         private static TestVolume m_scenario;
 
         public static TestVolume Scenario

@@ -9,8 +9,6 @@ using System.Security;
 using GalneVan.Library;
 using NTFSLogParser;
 using Logger;
-using GalneVan.Utilities.SysMessageBox;
-using GalneVan.Utilities.MsgBoxLanguages;
 
 namespace NTFSLogAnalyzer.Model
 {
@@ -53,7 +51,26 @@ namespace NTFSLogAnalyzer.Model
 
         #endregion
 
+        /// <summary>
+        /// Column names of the transaction tables and the operations they hold
+        /// </summary>
+        #region COLUMNS AND OPERATIONS
 
+        internal const string SEGMENTIDCOL = "ID";
+        internal const string OPERATIONCOL = "Operation";
+        internal const string SHORTNAMECOL = "ShortName";
+        internal const string REDOOPCODE = "RedoOpcode";
+        internal const string OLDNAMECOL = "Old Name";
+        internal const string FOLDERPATHCOL = "Folder Path";
+        internal const string CREATEDCOL = "Created";
+        internal const string ROWINDEXCOL = "RowIndex";
+        internal const string SUBSQRENAMEOPER = ExtraCols.SUBSEQ_RENAME_OPER;
+        internal const string SUBSQDELETEOPER = ExtraCols.SUBSEQ_DELETE_OPER;
+        internal const string OPERATION_CREATED = "Created";
+        internal const string OPERATION_RENAMED = "Renamed";
+        internal const string OPERATION_DELETED = "Deleted";
+
+        #endregion
 
          /// <summary>
          /// private members
@@ -320,6 +337,7 @@ namespace NTFSLogAnalyzer.Model
             // StartAnalysis take care of replacing them.
             if (!ANALYSIS_STOPPED)
             {
+                RemoveDupFrmGroupedTab();
                 if (null != analysisComplete)
                     analysisComplete();
 

@@ -1,0 +1,196 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using NTFSLogAnalyzer.Model;
+using NTFSLogAnalyzer.Views;
+using Xunit;
+
+namespace NTFSLogAnalyzer.Tests
+{
+    /// <summary>
+    /// The program's jobs as a user runs them: FormMain, the Browse &amp; Scan screen, scan, stop,
+    /// saved scans and exit.
+    /// </summary>
+    public class ProgramTests
+    {
+        public static readonly string SavedScans = Path.Combine(Path.GetDirectoryName(typeof(FormMain).Assembly.Location), SysMessageClass.SER_DIR_PATH);
+
+        public ProgramTests()
+        {
+            Assert.NotNull(Volumes.Scenario);
+        }
+
+        public static void DeleteSavedScans()
+        {
+            if (Directory.Exists(SavedScans))
+                Directory.Delete(SavedScans, true);
+        }
+
+        /// <summary>
+        /// Opens FormMain and waits for its volume list. The program lists the volumes once a run,
+        /// before any scan completes and releases the manager's handler, so a released one is
+        /// replaced here as a new run of the program would have it.
+        /// </summary>
+        public static FormMain OpenMain()
+        {
+            FieldInfo handler = typeof(BussinessLogicManager).GetField("m_objPartitionHandler", BindingFlags.NonPublic | BindingFlags.Static);
+            if (null == handler.GetValue(null))
+                handler.SetValue(null, new NTFSLogParser.PartitionHandler());
+            FormMain form = new FormMain();
+            form.Show();
+            Assert.True(Ui.WaitFor(() => Ui.Named<ListBox>(form, "listBoxVolumes").Items.Count > 0));
+            return form;
+        }
+
+        /// <summary>Selects volume E and presses Start Scan</summary>
+        public static void StartScan(FormMain p_form)
+        {
+            Ui.Named<ListBox>(p_form, "listBoxVolumes").SelectedItem = "E";
+            Ui.Named<Button>(p_form, "sysButtonScan").PerformClick();
+        }
+
+        /// <summary>Scans E to the end and returns the form showing the report</summary>
+        public static FormMain ScanToReport()
+        {
+            FormMain form = OpenMain();
+            StartScan(form);
+            Assert.True(Ui.WaitFor(() => null != Ui.Find<LogReport_View>(form)));
+            return form;
+        }
+
+        [Fact]
+        public void FormMain_OpensOnTheBrowseAndScanScreenListingNtfsVolumes()
+        {
+            using (Ui ui = new Ui())
+                Ui.Run(() =>
+                {
+                    FormMain form = OpenMain();
+                    Assert.NotNull(Ui.Find<BrowseAndScan_View>(form));
+                    ListBox volumes = Ui.Named<ListBox>(form, "listBoxVolumes");
+                    Assert.Equal(new object[] { "E" }, volumes.Items.Cast<object>().ToArray());
+
+                    volumes.SelectedItem = "E";
+                    Assert.Equal("E:", Ui.Named<Label>(form, "sysLabelDriveValue").Text);
+                    Assert.Equal("NTFS", Ui.Named<Label>(form, "sysLabelTypeValue").Text);
+                    Assert.Equal("2 GB", Ui.Named<Label>(form, "sysLabelSizeValue").Text);
+                    form.Close();
+                });
+        }
+
+        [Fact]
+        public void StartScan_SavesTheScanAndOpensTheReport_OrAsksForADrive()
+        {
+            DeleteSavedScans();
+            using (Ui ui = new Ui())
+                Ui.Run(() =>
+                {
+                    FormMain form = OpenMain();
+                    Ui.Named<Button>(form, "sysButtonScan").PerformClick();
+                    Assert.True(ui.Saw(SysMessageClass.SELECT_DRIVE));
+
+                    StartScan(form);
+                    Assert.True(Ui.WaitFor(() => null != Ui.Find<LogReport_View>(form)));
+                    Assert.True(ui.Saw(SysMessageClass.SCAN_COMPLETE));
+                    Assert.Single(Directory.GetFiles(SavedScans, "*_E.dat"));
+                    Assert.Equal(6, BussinessLogicManager.m_dtblTransactions.Rows.Count);
+                    // One group a file: the rename and the delete only mark their file's group.
+                    Assert.Equal(4, BussinessLogicManager.m_DtblGrouped.Rows.Count);
+                    form.Close();
+                });
+        }
+
+        [Fact]
+        public void StopScan_EndsTheScanAndANewOneCanStart()
+        {
+            DeleteSavedScans();
+            ManualResetEvent released = new ManualResetEvent(false);
+            BussinessLogicManager.updatePercentage hold = p => released.WaitOne(30000);
+            using (Ui ui = new Ui())
+                Ui.Run(() =>
+                {
+                    FormMain form = OpenMain();
+                    Button scan = Ui.Named<Button>(form, "sysButtonScan");
+                    BussinessLogicManager.updatePercent += hold;
+                    try
+                    {
+                        StartScan(form);
+                        Assert.Equal(SysMessageClass.STOP_SCAN, scan.Text);
+                        scan.PerformClick();
+                    }
+                    finally
+                    {
+                        BussinessLogicManager.updatePercent -= hold;
+                        released.Set();
+                    }
+                    Assert.True(ui.Saw(SysMessageClass.STOP_SCAN_CONFIRM));
+                    Assert.True(ui.Saw(SysMessageClass.SCAN_STOPPED));
+                    Assert.Equal(SysMessageClass.START_SCAN, scan.Text);
+                    Ui.WaitFor(() => false, 1000);
+                    Assert.Null(Ui.Find<LogReport_View>(form));
+                    Assert.False(ui.Saw(SysMessageClass.SCAN_COMPLETE));
+
+                    scan.PerformClick();
+                    Assert.True(Ui.WaitFor(() => null != Ui.Find<LogReport_View>(form)));
+                    Assert.True(ui.Saw(SysMessageClass.SCAN_COMPLETE));
+                    form.Close();
+                });
+        }
+
+        [Fact]
+        public void SavedScan_IsOfferedAndLoaded_OrCancelScansAfresh()
+        {
+            DeleteSavedScans();
+            using (Ui ui = new Ui(text => "RecentCases" == text ? DialogResult.OK : DialogResult.Yes))
+                Ui.Run(() =>
+                {
+                    ScanToReport().Close();
+                    string saved = Directory.GetFiles(SavedScans, "*_E.dat")[0];
+                    BussinessLogicManager.m_dtblTransactions.Rows.Clear();
+                    ui.Dialogs.Clear();
+
+                    FormMain form = ScanToReport();
+                    Assert.Equal(new[] { SysMessageClass.LOAD_LOGS, "RecentCases" }, ui.Dialogs.GetRange(0, 2));
+                    Assert.False(ui.Saw(SysMessageClass.SCAN_COMPLETE));
+                    Assert.Equal(saved, SysMessageClass.SEL_LOG_PATH);
+                    Assert.Equal(6, BussinessLogicManager.m_dtblTransactions.Rows.Count);
+                    form.Close();
+                });
+            using (Ui ui = new Ui(text => "RecentCases" == text ? DialogResult.Cancel : DialogResult.Yes))
+                Ui.Run(() =>
+                {
+                    ScanToReport().Close();
+                    Assert.True(ui.Saw("RecentCases"));
+                    Assert.True(ui.Saw(SysMessageClass.SCAN_COMPLETE));
+                });
+        }
+
+        [Fact]
+        public void Exit_AnsweredNoKeepsTheFormOpen()
+        {
+            int asked = 0;
+            using (Ui ui = new Ui(text => SysMessageClass.CLOSE_MSG == text && 1 == ++asked ? DialogResult.No : DialogResult.Yes))
+                Ui.Run(() =>
+                {
+                    FormMain form = OpenMain();
+                    form.Close();
+                    Assert.True(form.Visible);
+                    form.Close();
+                    Assert.False(form.Visible);
+                });
+        }
+
+        [Fact]
+        public void ErrorLog_IsWrittenAsAppConfigSetsItUp()
+        {
+            string bin = Path.GetDirectoryName(typeof(FormMain).Assembly.Location);
+            log4net.Config.XmlConfigurator.Configure(new FileInfo(Path.Combine(bin, "../../../../../src/NTFSLogAnalyzer/App.config")));
+            BussinessLogicManager.ExportDataToCSV(Path.Combine(bin, "no such folder", "out.csv"), new System.Data.DataTable(), new System.Collections.ArrayList());
+
+            using (StreamReader log = new StreamReader(new FileStream(Path.Combine(bin, "Error.log"), FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+                Assert.Contains("CSVReport -> CreateCSVfile()", log.ReadToEnd());
+        }
+    }
+}
