@@ -82,7 +82,7 @@ namespace NTFSLogAnalyzer.Tests
             percents.Clear();
             rows = Analyze(handler, percents);
             Assert.Equal(100, percents.Last());
-            Assert.Equal(6, rows.Count);
+            Assert.Equal(7, rows.Count);
         }
     }
 }

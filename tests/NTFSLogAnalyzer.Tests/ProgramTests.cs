@@ -95,9 +95,9 @@ namespace NTFSLogAnalyzer.Tests
                     Assert.True(Ui.WaitFor(() => null != Ui.Find<LogReport_View>(form)));
                     Assert.True(ui.Saw(SysMessageClass.SCAN_COMPLETE));
                     Assert.Single(Directory.GetFiles(SavedScans, "*_E.dat"));
-                    Assert.Equal(6, BussinessLogicManager.m_dtblTransactions.Rows.Count);
+                    Assert.Equal(7, BussinessLogicManager.m_dtblTransactions.Rows.Count);
                     // One group a file: the rename and the delete only mark their file's group.
-                    Assert.Equal(4, BussinessLogicManager.m_DtblGrouped.Rows.Count);
+                    Assert.Equal(5, BussinessLogicManager.m_DtblGrouped.Rows.Count);
                     form.Close();
                 });
         }
@@ -155,7 +155,7 @@ namespace NTFSLogAnalyzer.Tests
                     Assert.Equal(new[] { SysMessageClass.LOAD_LOGS, "RecentCases" }, ui.Dialogs.GetRange(0, 2));
                     Assert.False(ui.Saw(SysMessageClass.SCAN_COMPLETE));
                     Assert.Equal(saved, SysMessageClass.SEL_LOG_PATH);
-                    Assert.Equal(6, BussinessLogicManager.m_dtblTransactions.Rows.Count);
+                    Assert.Equal(7, BussinessLogicManager.m_dtblTransactions.Rows.Count);
                     form.Close();
                 });
             using (Ui ui = new Ui(text => "RecentCases" == text ? DialogResult.Cancel : DialogResult.Yes))

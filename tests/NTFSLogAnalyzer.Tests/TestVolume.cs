@@ -11,11 +11,11 @@ namespace NTFSLogAnalyzer.Tests
     /// folders and files and RCRD pages of $LogFile that log what the tests expect to find:
     /// folder Docs in the root; report.txt created in Docs, notes.txt in the root and temp.dat in
     /// Docs; notes.txt renamed to todo.txt; temp.dat deleted; a logged delete of keep.txt,
-    /// whose FILE record still holds that name and creation time.
+    /// whose FILE record still holds that name and creation time; O'Brien.txt created in the root.
     /// </summary>
     public class TestVolume
     {
-        public const uint DOCS = 64, REPORT = 65, NOTES = 66, TEMP = 67, KEEP = 68, ROOT = 5;
+        public const uint DOCS = 64, REPORT = 65, NOTES = 66, TEMP = 67, KEEP = 68, OBRIEN = 69, ROOT = 5;
         public const uint READONLY_ARCHIVE = 0x21, ARCHIVE = 0x20;
 
         public readonly string ImagePath;
@@ -72,6 +72,7 @@ namespace NTFSLogAnalyzer.Tests
             Transaction(Op(15, IndexEntry(NOTES, ROOT, "notes.txt", Minute(3))), Op(14, IndexEntry(NOTES, ROOT, "todo.txt", Minute(3))));
             Transaction(Op(15, IndexEntry(TEMP, DOCS, "temp.dat", Minute(4))), Op(3, new byte[0]));
             Transaction(Op(15, IndexEntry(KEEP, DOCS, "keep.txt", Minute(5))), Op(3, new byte[0]));
+            Transaction(Op(2, FileRecord(OBRIEN, ROOT, "O'Brien.txt", Minute(6), ARCHIVE, ARCHIVE, false)));
             return this;
         }
 

@@ -22,6 +22,9 @@ namespace NTFSLogAnalyzer.Tests
         private readonly Thread m_watcher;
         private volatile bool m_stop;
 
+        /// <summary>The file name typed into a save dialog before Save is pressed</summary>
+        public string SavePath;
+
         /// <summary>
         /// p_answer chooses the answer to a dialog from its text: Yes or No to a question; for the
         /// saved scans dialog, OK opens the first one and Cancel cancels. Other message boxes get OK.
@@ -119,13 +122,20 @@ namespace NTFSLogAnalyzer.Tests
                         if (m_answered.Contains(form) || !form.IsHandleCreated || !form.Visible)
                             continue;
                         string text = MessageText(form);
-                        if (null == text && form.Name != "RecentCases")
+                        bool save = "DialogForm" == form.GetType().Name;
+                        if (null == text && !save && form.Name != "RecentCases")
                             continue;
                         m_answered.Add(form);
                         lock (Dialogs)
-                            Dialogs.Add(text ?? form.Name);
+                            Dialogs.Add(text ?? (save ? form.Text : form.Name));
                         DialogResult answer = m_answer(text ?? form.Name);
-                        form.BeginInvoke(new MethodInvoker(() => Answer(form, text, answer)));
+                        form.BeginInvoke(new MethodInvoker(() =>
+                        {
+                            if (save)
+                                Save(form);
+                            else
+                                Answer(form, text, answer);
+                        }));
                     }
                 }
                 catch (InvalidOperationException)
@@ -144,6 +154,13 @@ namespace NTFSLogAnalyzer.Tests
                 FieldInfo buttons = p_form.GetType().GetField("msgbox_buttons", BindingFlags.NonPublic | BindingFlags.Instance);
                 p_form.DialogResult = MessageBoxButtons.YesNo == (MessageBoxButtons)buttons.GetValue(p_form) ? p_answer : DialogResult.OK;
             }
+        }
+
+        /// <summary>Types SavePath as the file name of a save dialog and presses Save</summary>
+        private void Save(Form p_form)
+        {
+            p_form.Controls.OfType<ComboBox>().First(c => ComboBoxStyle.DropDownList != c.DropDownStyle).Text = SavePath;
+            p_form.Controls.OfType<Button>().First(b => "Save" == b.Text).PerformClick();
         }
 
         public bool Saw(string p_text)

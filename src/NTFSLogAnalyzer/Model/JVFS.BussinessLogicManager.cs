@@ -302,6 +302,9 @@ namespace NTFSLogAnalyzer.Model
                     if (!p_TabToUpdate.Columns.Contains(KVK.Key))
                         p_TabToUpdate.Columns.Add(KVK.Key, KVK.Value);
                 }
+                // The report's search copies these from either table, so both carry them.
+                p_TabToUpdate.Columns.Add(ExtraCols.SUBSEQ_RENAME_OPER, typeof(String));
+                p_TabToUpdate.Columns.Add(ExtraCols.SUBSEQ_DELETE_OPER, typeof(String));
 
             }
             catch (Exception exp)
