@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using NTFSLogParser;
@@ -83,6 +84,38 @@ namespace NTFSLogAnalyzer.Tests
             rows = Analyze(handler, percents);
             Assert.Equal(100, percents.Last());
             Assert.Equal(7, rows.Count);
+        }
+
+        [Fact]
+        public void AnalyzeLogFile_TakesANameCutBySectorEndFromTheTransactionsAttributeRecord()
+        {
+            // One record a page: the create record's long name runs over the page's first sector
+            // end, which the parser overwrites with 0xFF; the transaction's opcode-5 record holds
+            // the $FILE_NAME attribute with the whole name.
+            string name = new string('n', 76) + ".txt";
+            TestVolume volume = new TestVolume(Path.Combine(Volumes.Dir, "cut"));
+            byte[] fn = TestVolume.FileName(TestVolume.ROOT, name, volume.Minute(1), TestVolume.ARCHIVE);
+            byte[] attribute = new byte[24 + fn.Length];
+            BitConverter.GetBytes(0x30).CopyTo(attribute, 0);
+            BitConverter.GetBytes(attribute.Length).CopyTo(attribute, 4);
+            fn.CopyTo(attribute, 24);
+            volume.Transaction(TestVolume.Op(2, TestVolume.FileRecord(70, TestVolume.ROOT, name, volume.Minute(1), TestVolume.ARCHIVE, TestVolume.ARCHIVE, false)),
+                               TestVolume.Op(5, attribute));
+            volume.WriteLog(1);
+            string volumes = Environment.GetEnvironmentVariable("NTFS_VOLUMES");
+            Environment.SetEnvironmentVariable("NTFS_VOLUMES", "G=" + volume.ImagePath);
+            try
+            {
+                PartitionHandler handler = new PartitionHandler();
+                string found = null;
+                handler.recordFound += row => found = (string)row["Name"];
+                handler.AnalyzeLogFile("G");
+                Assert.Equal(name, found);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("NTFS_VOLUMES", volumes);
+            }
         }
     }
 }
