@@ -154,6 +154,7 @@ namespace NTFSLogAnalyzer.Tests
                     FormMain form = ScanToReport();
                     Assert.Equal(new[] { SysMessageClass.LOAD_LOGS, "RecentCases" }, ui.Dialogs.GetRange(0, 2));
                     Assert.False(ui.Saw(SysMessageClass.SCAN_COMPLETE));
+                    Assert.Equal(new[] { Path.GetFileName(saved) }, ui.Listed);
                     Assert.Equal(saved, SysMessageClass.SEL_LOG_PATH);
                     Assert.Equal(7, BussinessLogicManager.m_dtblTransactions.Rows.Count);
                     form.Close();

@@ -22,6 +22,9 @@ namespace NTFSLogAnalyzer.Tests
         private readonly Thread m_watcher;
         private volatile bool m_stop;
 
+        /// <summary>File names the saved scans dialog listed, in order</summary>
+        public readonly List<string> Listed = new List<string>();
+
         /// <summary>The file name typed into a save dialog before Save is pressed</summary>
         public string SavePath;
 
@@ -145,10 +148,13 @@ namespace NTFSLogAnalyzer.Tests
             }
         }
 
-        private static void Answer(Form p_form, string p_text, DialogResult p_answer)
+        private void Answer(Form p_form, string p_text, DialogResult p_answer)
         {
             if (null == p_text)
+            {
+                Listed.AddRange(Find<DataGridView>(p_form).Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value));
                 Named<Button>(p_form, DialogResult.OK == p_answer ? "sysButtonOpen" : "sysButtonCancel").PerformClick();
+            }
             else
             {
                 FieldInfo buttons = p_form.GetType().GetField("msgbox_buttons", BindingFlags.NonPublic | BindingFlags.Instance);
