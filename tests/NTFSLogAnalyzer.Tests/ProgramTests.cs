@@ -91,8 +91,10 @@ namespace NTFSLogAnalyzer.Tests
                     Ui.Named<Button>(form, "sysButtonScan").PerformClick();
                     Assert.True(ui.Saw(SysMessageClass.SELECT_DRIVE));
 
+                    BrowseAndScan_View browse = Ui.Find<BrowseAndScan_View>(form);
                     StartScan(form);
                     Assert.True(Ui.WaitFor(() => null != Ui.Find<LogReport_View>(form)));
+                    Assert.Equal(100, Ui.Named<ProgressBar>(browse, "sysProgressBarScan").Value);
                     Assert.True(ui.Saw(SysMessageClass.SCAN_COMPLETE));
                     Assert.Single(Directory.GetFiles(SavedScans, "*_E.dat"));
                     Assert.Equal(7, BussinessLogicManager.m_dtblTransactions.Rows.Count);

@@ -87,6 +87,9 @@ namespace NTFSLogAnalyzer.Tests
                     tree.SelectedNode = tree.Nodes[0].Nodes["Docs"];
                     Assert.Equal(new[] { "report.txt", "temp.dat" }, items.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Name"].Value));
                     Assert.Equal(new[] { "Created report.txt" }, Timeline(timeline));
+                    Activity report = Ui.Find<Activity>(timeline);
+                    Assert.Equal(m_volume.Time(2).ToLongDateString(), report.Controls["labelDate"].Text);
+                    Assert.Equal("ReadOnly,", report.Controls["labelAttributes"].Text);
 
                     tree.SelectedNode = tree.Nodes[0];
                     Assert.Equal(new[] { "Docs", "notes.txt", "O'Brien.txt" }, items.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Name"].Value));
