@@ -192,8 +192,13 @@ namespace NTFSLogAnalyzer.Tests
 
                     ui.Dialogs.Clear();
                     ui.SavePath = Path.Combine(path, "export.csv");
+                    bool? success = null;
+                    BussinessLogicManager.ExportCompleteEventHandler done = ok => success = ok;
+                    BussinessLogicManager.exportComplete += done;
                     Ui.Named<Button>(view, "sysButtonExport").PerformClick();
+                    BussinessLogicManager.exportComplete -= done;
                     Assert.True(ui.Saw("Export to CSV"));
+                    Assert.False(success.Value);
                     Assert.False(ui.Saw(SysMessageClass.EXPORT_COMPLETE));
                 });
         }
