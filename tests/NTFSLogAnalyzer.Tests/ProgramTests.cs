@@ -189,11 +189,16 @@ namespace NTFSLogAnalyzer.Tests
         public void ErrorLog_IsWrittenAsAppConfigSetsItUp()
         {
             string bin = Path.GetDirectoryName(typeof(FormMain).Assembly.Location);
+            string errorLog = Path.Combine(bin, "Error.log");
+            long written = File.Exists(errorLog) ? new FileInfo(errorLog).Length : 0;
             log4net.Config.XmlConfigurator.Configure(new FileInfo(Path.Combine(bin, "../../../../../src/NTFSLogAnalyzer/App.config")));
             BussinessLogicManager.ExportDataToCSV(Path.Combine(bin, "no such folder", "out.csv"), new System.Data.DataTable(), new System.Collections.ArrayList());
 
-            using (StreamReader log = new StreamReader(new FileStream(Path.Combine(bin, "Error.log"), FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
-                Assert.Contains("CSVReport -> CreateCSVfile()", log.ReadToEnd());
+            using (FileStream log = new FileStream(errorLog, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            {
+                log.Position = written;
+                Assert.Contains("CSVReport -> CreateCSVfile()", new StreamReader(log).ReadToEnd());
+            }
         }
     }
 }
