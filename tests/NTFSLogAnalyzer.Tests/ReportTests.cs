@@ -55,11 +55,16 @@ namespace NTFSLogAnalyzer.Tests
             return Found(p_view);
         }
 
+        /// <summary>The timeline entries under p_panel, in order</summary>
+        private static Activity[] Entries(Control p_panel)
+        {
+            return Ui.Named<FlowLayoutPanel>(Ui.Find<TimeLineActivity>(p_panel), "FlowLayoutPanel1").Controls.OfType<Activity>().ToArray();
+        }
+
         /// <summary>Operation and name of each timeline entry under p_panel, in order</summary>
         private static string[] Timeline(Control p_panel)
         {
-            FlowLayoutPanel entries = Ui.Named<FlowLayoutPanel>(Ui.Find<TimeLineActivity>(p_panel), "FlowLayoutPanel1");
-            return entries.Controls.OfType<Activity>().Select(a => Ui.Named<Label>(a, "labelOperation").Text + " " + Ui.Named<Label>(a, "labelName").Text).ToArray();
+            return Entries(p_panel).Select(a => Ui.Named<Label>(a, "labelOperation").Text + " " + Ui.Named<Label>(a, "labelName").Text).ToArray();
         }
 
         private static void Select(DataGridView p_grid, int p_row)
@@ -87,7 +92,7 @@ namespace NTFSLogAnalyzer.Tests
                     tree.SelectedNode = tree.Nodes[0].Nodes["Docs"];
                     Assert.Equal(new[] { "report.txt", "temp.dat" }, items.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Name"].Value));
                     Assert.Equal(new[] { "Created report.txt" }, Timeline(timeline));
-                    Activity report = Ui.Find<Activity>(timeline);
+                    Activity report = Entries(timeline)[0];
                     Assert.Equal(m_volume.Time(2).ToLongDateString(), report.Controls["labelDate"].Text);
                     Assert.Equal("ReadOnly,", report.Controls["labelAttributes"].Text);
 
@@ -95,7 +100,7 @@ namespace NTFSLogAnalyzer.Tests
                     Assert.Equal(new[] { "Docs", "notes.txt", "O'Brien.txt" }, items.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Name"].Value));
                     Select(items, 1);
                     Assert.Equal(new[] { "Created notes.txt", "Renamed todo.txt" }, Timeline(timeline));
-                    Assert.Equal("Old Name : notes.txt", Ui.Find<Activity>(timeline).Parent.Controls.OfType<Activity>().Last().Controls["labelOldName"].Text);
+                    Assert.Equal("Old Name : notes.txt", Entries(timeline)[1].Controls["labelOldName"].Text);
 
                     Raise(Ui.Named<PictureBox>(timeline, "pictureBoxSort"), "OnClick", EventArgs.Empty);
                     Assert.Equal(new[] { "Renamed todo.txt", "Created notes.txt" }, Timeline(timeline));
