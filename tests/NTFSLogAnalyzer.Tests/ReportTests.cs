@@ -124,6 +124,18 @@ namespace NTFSLogAnalyzer.Tests
         }
 
         [Fact]
+        public void SearchTab_OneOperationWithoutTextFindsItsRowsInTheDateRange()
+        {
+            using (Ui ui = new Ui())
+                OnReport(ui, view =>
+                {
+                    SearchAllDates(view);
+                    Ui.Named<CheckBox>(view, "sysCheckBoxDeleted").Checked = true;
+                    Assert.Equal(new[] { "temp.dat" }, Search(view, string.Empty));
+                });
+        }
+
+        [Fact]
         public void SearchTab_OperationsAndDatesLimitTheGrid()
         {
             using (Ui ui = new Ui())

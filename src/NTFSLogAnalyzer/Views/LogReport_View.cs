@@ -490,9 +490,8 @@ namespace NTFSLogAnalyzer.Views
                         // expression. It comes from the BussinessLogicManager constants, not from
                         // user input.
                         searchCriteria = " ( Operation='" + p_Operation + "' )";
-                        // The AND is added only when another clause follows: search text, or a
-                        // From earlier than To.
-                        if ((!string.IsNullOrEmpty(searchText)) || (LogFrom != LogUpto && LogFrom < LogUpto))
+                        // The AND is added only when search text follows.
+                        if (!string.IsNullOrEmpty(searchText))
                             searchCriteria += SearchAnd;
                     }
 
