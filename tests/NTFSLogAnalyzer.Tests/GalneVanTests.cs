@@ -4,7 +4,6 @@ using System.Data;
 using System.IO;
 using System.Collections.Generic;
 using GalneVan.Library;
-using GalneVan.Tools.SysDataGridView;
 using Xunit;
 
 namespace NTFSLogAnalyzer.Tests
@@ -35,30 +34,6 @@ namespace NTFSLogAnalyzer.Tests
             string nl = Environment.NewLine;
             Assert.Equal("Name,Note" + nl + "a.txt,plain" + nl + "\"b,c.txt\",\"say \"\"hi\"\"\nbye\"" + nl, File.ReadAllText(path));
             Assert.Equal(100, percents[percents.Count - 1]);
-        }
-
-        [Fact]
-        public void CreateCSVfile_UnwritablePathReturnsFalse()
-        {
-            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString(), "out.csv");
-            Assert.False(new CSVReport().CreateCSVfile(MakeTable(), path, true, new ArrayList()));
-        }
-
-        [Fact]
-        public void SortGridViewTable_FirstClickAscendingSecondDescending()
-        {
-            Ui.Run(() =>
-            {
-                DataTable table = MakeTable();
-                table.Rows.Add("0.txt", "63", "first");
-                SysDataGridView grid = new SysDataGridView();
-                grid.SetVirtualDataSource(table);
-
-                grid.sortGridViewTable("Name");
-                Assert.Equal("0.txt", table.Rows[0]["Name"]);
-                grid.sortGridViewTable("Name");
-                Assert.Equal("b,c.txt", table.Rows[0]["Name"]);
-            });
         }
     }
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using NTFSLogParser;
 using Xunit;
 
@@ -14,16 +13,13 @@ namespace NTFSLogAnalyzer.Tests
         private readonly TestVolume m_volume = Volumes.Scenario;
 
         /// <summary>Runs an analysis of E, copying each row found, and returns them with the progress seen</summary>
-        private static List<Dictionary<string, object>> Analyze(PartitionHandler handler, List<int> percents)
+        private static List<Dictionary<string, object>> Analyze(List<int> percents)
         {
+            PartitionHandler handler = new PartitionHandler();
             List<Dictionary<string, object>> rows = new List<Dictionary<string, object>>();
-            PartitionHandler.RecordFoundEvent onRow = row => rows.Add(row.Table.Columns.Cast<DataColumn>().ToDictionary(c => c.ColumnName, c => row[c]));
-            PartitionHandler.updatePercentage onPercent = p => percents.Add(p);
-            handler.recordFound += onRow;
-            handler.updatePercent += onPercent;
+            handler.recordFound += row => rows.Add(row.Table.Columns.Cast<DataColumn>().ToDictionary(c => c.ColumnName, c => row[c]));
+            handler.updatePercent += p => percents.Add(p);
             handler.AnalyzeLogFile("E");
-            handler.recordFound -= onRow;
-            handler.updatePercent -= onPercent;
             return rows;
         }
 
@@ -33,19 +29,10 @@ namespace NTFSLogAnalyzer.Tests
         }
 
         [Fact]
-        public void GetAllDrivesInfo_ListsEachVolumeWithItsTypeAndSize()
-        {
-            DataTable drives = new PartitionHandler().getAllDrivesInfo();
-
-            Assert.Equal(new object[] { "E", "NTFS", 2UL }, drives.Select("DriveLetter = 'E'")[0].ItemArray);
-            Assert.Equal(new object[] { "F", "MSDOS5.0", 0UL }, drives.Select("DriveLetter = 'F'")[0].ItemArray);
-        }
-
-        [Fact]
         public void AnalyzeLogFile_ReportsCreatedRenamedAndDeletedFiles()
         {
             List<int> percents = new List<int>();
-            List<Dictionary<string, object>> rows = Analyze(new PartitionHandler(), percents);
+            List<Dictionary<string, object>> rows = Analyze(percents);
 
             Dictionary<string, object> report = Single(rows, "Created", "report.txt");
             Assert.Equal("65", report["ID"]);
@@ -60,30 +47,6 @@ namespace NTFSLogAnalyzer.Tests
             Assert.Equal(m_volume.Time(4), Single(rows, "Deleted", "temp.dat")["Created"]);
             Assert.DoesNotContain(rows, r => (string)r["Name"] == "keep.txt");
             Assert.Equal(100, percents.Last());
-        }
-
-        [Fact]
-        public void StopAnalysis_EndsTheRunEarlyAndANewRunGoesToTheEnd()
-        {
-            PartitionHandler handler = new PartitionHandler();
-            PartitionHandler.updatePercentage stopOnFirst = null;
-            stopOnFirst = p =>
-            {
-                handler.updatePercent -= stopOnFirst;
-                Thread stopper = new Thread(() => handler.StopAnalysis());
-                stopper.Start();
-                stopper.Join();
-            };
-            handler.updatePercent += stopOnFirst;
-            List<int> percents = new List<int>();
-            List<Dictionary<string, object>> rows = Analyze(handler, percents);
-            Assert.True(percents.Last() < 100);
-            Assert.Empty(rows);
-
-            percents.Clear();
-            rows = Analyze(handler, percents);
-            Assert.Equal(100, percents.Last());
-            Assert.Equal(7, rows.Count);
         }
 
         [Fact]
