@@ -109,7 +109,7 @@ BOOL ReadFile(intptr_t handle, void *buffer, uint32_t to_read, uint32_t *read_co
 uint32_t SetFilePointer(intptr_t handle, int32_t distance_low, int32_t *distance_high, uint32_t method)
 {
     int fd = fd_of(handle);
-    int whence = method == 0 ? SEEK_SET : method == 1 ? SEEK_CUR : method == 2 ? SEEK_END : -1;
+    int whence = method == 0 ? SEEK_SET : method == 1 ? SEEK_CUR : -1;
     if (fd < 0 || whence < 0)
         return INVALID_SET_FILE_POINTER;
     int64_t distance = distance_high ? (int64_t)(((uint64_t)(uint32_t)*distance_high << 32) | (uint32_t)distance_low)

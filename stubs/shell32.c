@@ -6,7 +6,6 @@
 #include <stdint.h>
 #include <string.h>
 
-#define SHGFI_ICON 0x100
 #define PIXEL_FORMAT_32BPP_ARGB 0x26200A
 
 typedef struct {
@@ -37,11 +36,7 @@ intptr_t SHGetFileInfo(const char *path, uint32_t file_attributes, SHFILEINFO *i
     void *bitmap = 0;
     void *icon = 0;
 
-    if (!info || info_size < sizeof(SHFILEINFO))
-        return 0;
     memset(info, 0, sizeof *info);
-    if (!(flags & SHGFI_ICON))
-        return 1;
     if (!token && GdiplusStartup(&token, &input, 0) != 0)
         return 0;
     if (GdipCreateBitmapFromScan0(16, 16, 0, PIXEL_FORMAT_32BPP_ARGB, 0, &bitmap) != 0)

@@ -40,7 +40,7 @@ namespace GalneVan.Library
                 List<DataColumn> lstCols = new List<DataColumn>();
                 foreach (DataColumn column in p_dtblRecords.Columns)
                 {
-                    if (null == p_arrFilterCols || !p_arrFilterCols.Contains(column.ColumnName))
+                    if (!p_arrFilterCols.Contains(column.ColumnName))
                         lstCols.Add(column);
                 }
 
