@@ -1,9 +1,13 @@
 using System;
 using System.Collections;
 using System.Data;
+using System.Drawing;
 using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
 using System.Collections.Generic;
 using GalneVan.Library;
+using GalneVan.Tools.SysGroupBox;
 using Xunit;
 
 namespace NTFSLogAnalyzer.Tests
@@ -34,6 +38,22 @@ namespace NTFSLogAnalyzer.Tests
             string nl = Environment.NewLine;
             Assert.Equal("Name,Note" + nl + "a.txt,plain" + nl + "\"b,c.txt\",\"say \"\"hi\"\"\nbye\"" + nl, File.ReadAllText(path));
             Assert.Equal(100, percents[percents.Count - 1]);
+        }
+
+        [Fact]
+        public void SysGroupBox_PartialRepaintDrawsTheBorderRoundTheWholeBox()
+        {
+            Ui.Run(() =>
+            {
+                SysGroupBox box = new SysGroupBox { Size = new Size(200, 100), GroupBoxBorderColor = Color.Red };
+                using (Bitmap bitmap = new Bitmap(200, 100))
+                using (Graphics graphics = Graphics.FromImage(bitmap))
+                {
+                    typeof(SysGroupBox).GetMethod("OnPaint", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { new PaintEventArgs(graphics, new Rectangle(50, 50, 100, 40)) });
+                    Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(0, 99).ToArgb());
+                    Assert.NotEqual(Color.Red.ToArgb(), bitmap.GetPixel(50, 80).ToArgb());
+                }
+            });
         }
     }
 }

@@ -274,7 +274,8 @@ namespace GalneVan.Tools.SysDataGridView
                 // by row and column index, so grid and table column order must match.
                 if (typeof(DataGridViewCheckBoxColumn) == this.Columns[e.ColumnIndex].GetType())
                 {
-                    bool bCurrVal = Convert.ToBoolean(m_dtCacheSource.Rows[e.RowIndex][e.ColumnIndex]);
+                    // A null value counts as unchecked.
+                    bool bCurrVal = DBNull.Value != m_dtCacheSource.Rows[e.RowIndex][e.ColumnIndex] && Convert.ToBoolean(m_dtCacheSource.Rows[e.RowIndex][e.ColumnIndex]);
 
                     m_dtCacheSource.Rows[e.RowIndex][e.ColumnIndex] = !bCurrVal;
 
