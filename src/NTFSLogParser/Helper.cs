@@ -110,9 +110,9 @@ namespace NTFSLogParser
                     UInt32 ret = (UInt32)SetFilePointer(ptr, flags1, &amt1, MoveFrom);
 
                     // The tracked offset is only updated when this return value differs from
-                    // 0xffff. Any other MoveFrom value moves the pointer but leaves the tracked
-                    // offset alone.
-                    if (0xffff != ret)
+                    // 0xffffffff, the failure value. Any other MoveFrom value moves the pointer but
+                    // leaves the tracked offset alone.
+                    if (0xffffffff != ret)
                     {
                         if (0 == MoveFrom)
                             ulCurrentHDDOffset = amount;
@@ -396,11 +396,11 @@ namespace NTFSLogParser
                         DateTime dtTemp = DateTime.FromFileTime(p_standInfo.n64Create);
                         bool bDeleted = false;
 
-                        // Flag values above 0x4 are never treated as deleted; otherwise bit 0x2
-                        // marks the record deleted.
+                        // Flag values above 0x4 are never treated as deleted; otherwise a clear in-use
+                        // bit 0x1 marks the record deleted (0x2 marks a directory).
                         if (file_header.usFlags <= 0x4)
                         {
-                            bDeleted = Convert.ToBoolean((file_header.usFlags & 0x2));
+                            bDeleted = !Convert.ToBoolean((file_header.usFlags & 0x1));
                         }
                         if (!bDeleted)
                         {
@@ -535,10 +535,8 @@ namespace NTFSLogParser
                     ulong ulNewPos = (ulong) (lcn * 0x1000) + (0x800);
                     ulong ulNewPos1 = m_ulMftOffset + ulNewPos;
 
-                    ulong ui64Result = 0;
-                    // The seek result goes into a local variable, so m_ulCurrentHDDOffset is not
-                    // reset here, but the read below still adds to it.
-                    moveptr(deviceHandle, ulNewPos1, 0, ref ui64Result);
+                    // The seek sets m_ulCurrentHDDOffset, which the read below then advances.
+                    moveptr(deviceHandle, ulNewPos1, 0, ref m_ulCurrentHDDOffset);
 
                     int iBytesRead = 0;
                     ReadFileWrapper(deviceHandle, p_byteArr, out iBytesRead);

@@ -163,10 +163,9 @@ namespace NTFSLogParser
                         {
                             num4 = (int)(record.ClientDataLen - (record.UndoOffset + num3));
                         }
-                        if (num4 > record.ClientDataLen)
-                        {
-                            this.m_memStrm.Position = offset + record.UndoOffset;
-                        }
+                        // The undo data starts at its own offset, which is 8-byte aligned, so it
+                        // need not follow the redo bytes directly.
+                        this.m_memStrm.Position = offset + record.UndoOffset;
                         if (num4 > 0)
                         {
                             bt = this.m_binaryReader.ReadBytes(num4);
@@ -524,6 +523,8 @@ namespace NTFSLogParser
                 if (IntPtr.Zero != this.m_deviceHandle)
                 {
                     CloseHandle(this.m_deviceHandle);
+                    // Zeroed so a later call does not close the handle again.
+                    this.m_deviceHandle = IntPtr.Zero;
                 }
                 if (this.m_dictPgLstSeqNotoOffset != null && this.m_dictPgLstSeqNotoOffset.Count > 0)
                 {
@@ -783,6 +784,9 @@ namespace NTFSLogParser
                             }
                         }
                     }
+                    // A failed read ends indexing; the pages indexed so far are still read.
+                    else
+                        break;
                 }
                 pByteLogFileData = null;
                 this.GetPageSequence();

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using NTFSLogParser;
 using Xunit;
 
@@ -21,6 +22,25 @@ namespace NTFSLogAnalyzer.Tests
             handler.updatePercent += p => percents.Add(p);
             handler.AnalyzeLogFile("E");
             return rows;
+        }
+
+        /// <summary>Analyzes p_volume as drive G and returns the operation and name of each row found</summary>
+        private static List<string> AnalyzeAsG(TestVolume p_volume)
+        {
+            string volumes = Environment.GetEnvironmentVariable("NTFS_VOLUMES");
+            Environment.SetEnvironmentVariable("NTFS_VOLUMES", "G=" + p_volume.ImagePath);
+            try
+            {
+                PartitionHandler handler = new PartitionHandler();
+                List<string> found = new List<string>();
+                handler.recordFound += row => found.Add(row["Operation"] + " " + row["Name"]);
+                Assert.True(Task.Run(() => handler.AnalyzeLogFile("G")).Wait(60000));
+                return found;
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("NTFS_VOLUMES", volumes);
+            }
         }
 
         private static Dictionary<string, object> Single(List<Dictionary<string, object>> rows, string operation, string name)
@@ -65,20 +85,45 @@ namespace NTFSLogAnalyzer.Tests
             volume.Transaction(TestVolume.Op(2, TestVolume.FileRecord(70, TestVolume.ROOT, name, volume.Minute(1), TestVolume.ARCHIVE, TestVolume.ARCHIVE, false)),
                                TestVolume.Op(5, attribute));
             volume.WriteLog(1);
-            string volumes = Environment.GetEnvironmentVariable("NTFS_VOLUMES");
-            Environment.SetEnvironmentVariable("NTFS_VOLUMES", "G=" + volume.ImagePath);
-            try
-            {
-                PartitionHandler handler = new PartitionHandler();
-                string found = null;
-                handler.recordFound += row => found = (string)row["Name"];
-                handler.AnalyzeLogFile("G");
-                Assert.Equal(name, found);
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("NTFS_VOLUMES", volumes);
-            }
+            Assert.Equal(new[] { "Created " + name }, AnalyzeAsG(volume));
+        }
+
+        [Fact]
+        public void AnalyzeLogFile_ReportsADeleteWhenTheRecordIsNoLongerInUse()
+        {
+            // Both FILE records still hold their names: the folder's is in use (flags 3), the
+            // file's is not (flags 0).
+            TestVolume volume = new TestVolume(Path.Combine(Volumes.Dir, "inuse"));
+            volume.WriteFileRecord(70, TestVolume.FileRecord(70, TestVolume.ROOT, "Kept", volume.Minute(1), 0x10000000, 0, true));
+            byte[] gone = TestVolume.FileRecord(71, TestVolume.ROOT, "gone.txt", volume.Minute(2), TestVolume.ARCHIVE, TestVolume.ARCHIVE, false);
+            gone[22] = 0;
+            volume.WriteFileRecord(71, gone);
+            volume.Transaction(TestVolume.Op(15, TestVolume.IndexEntry(70, TestVolume.ROOT, "Kept", volume.Minute(1))), TestVolume.Op(3, new byte[0]));
+            volume.Transaction(TestVolume.Op(15, TestVolume.IndexEntry(71, TestVolume.ROOT, "gone.txt", volume.Minute(2))), TestVolume.Op(3, new byte[0]));
+            volume.WriteLog();
+            Assert.Equal(new[] { "Deleted gone.txt" }, AnalyzeAsG(volume));
+        }
+
+        [Fact]
+        public void AnalyzeLogFile_EndsWhenALogPageCannotBeRead()
+        {
+            // The image ends right after the one page written, so reading the next page fails.
+            TestVolume volume = new TestVolume(Path.Combine(Volumes.Dir, "short"));
+            volume.Transaction(TestVolume.Op(2, TestVolume.FileRecord(70, TestVolume.ROOT, "a.txt", volume.Minute(1), TestVolume.ARCHIVE, TestVolume.ARCHIVE, false)));
+            volume.WriteLog(1);
+            using (FileStream fs = new FileStream(volume.ImagePath, FileMode.Open))
+                fs.SetLength(volume.LogStart + 3 * 4096);
+            Assert.Equal(new[] { "Created a.txt" }, AnalyzeAsG(volume));
+        }
+
+        [Fact]
+        public void ExtendedVolume_CountsExtentsOnTwoDisksThatStartAtTheSameOffset()
+        {
+            DllImportClass.VOLUME_DISK_EXTENTS extents = new DllImportClass.VOLUME_DISK_EXTENTS { NumberOfDiskExtents = 2 };
+            extents.Extents0 = new DllImportClass.DISK_EXTENT { DiskNumber = 0, StartingOffset = 1048576, ExtentLength = 1L << 30 };
+            extents.Extents1 = new DllImportClass.DISK_EXTENT { DiskNumber = 1, StartingOffset = 1048576, ExtentLength = 2L << 30 };
+            ExtendedVolume volume = new ExtendedVolume(extents);
+            Assert.Equal(3UL << 30, (ulong)typeof(ExtendedVolume).GetField("m_totalVolumeSize", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(volume));
         }
     }
 }

@@ -22,7 +22,8 @@ namespace NTFSLogAnalyzer.Tests
         /// <summary>Creation time (FILETIME) of the root folder: the format time</summary>
         public readonly long RootCreated;
         private readonly long m_mftOffset;
-        private readonly long m_logStart;
+        /// <summary>Byte offset of $LogFile's data</summary>
+        public readonly long LogStart;
         private readonly List<byte[]> m_records = new List<byte[]>();
         private ulong m_lsn = 0x1000;
 
@@ -52,7 +53,7 @@ namespace NTFSLogAnalyzer.Tests
             int lenSize = logFile[run] & 0xF, offSize = logFile[run] >> 4;
             byte[] lcn = new byte[8];
             Array.Copy(logFile, run + 1 + lenSize, lcn, 0, offSize);
-            m_logStart = BitConverter.ToInt64(lcn, 0) * 4096;
+            LogStart = BitConverter.ToInt64(lcn, 0) * 4096;
         }
 
         /// <summary>FILETIME of the n-th minute after the format time</summary>
@@ -113,7 +114,7 @@ namespace NTFSLogAnalyzer.Tests
                     m_records[page * p_recordsPerPage + slot].CopyTo(buf, slot == 0 ? 64 : slot * 512);
                 BitConverter.GetBytes((ulong)(0x100000 + page)).CopyTo(buf, 8);
                 int position = null == p_physicalOrder ? page : p_physicalOrder[page];
-                Write(m_logStart + (2 + position) * 4096, buf);
+                Write(LogStart + (2 + position) * 4096, buf);
             }
         }
 
