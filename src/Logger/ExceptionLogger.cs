@@ -94,10 +94,10 @@ namespace Logger
             {
                 m_objLogFile.Fatal("----------------------FATAL--------------------");
                 // The check matches only the exact SoapException type. For it, the SOAP Detail
-                // text is logged instead of Message.
+                // text is logged instead of Message, or Message when it has no Detail.
                 if (p_ExObj.GetType() == typeof(SoapException))
                 {
-                    m_objLogFile.Fatal(p_ClassName + " -> " + p_MethodName + "() : " + ((SoapException)p_ExObj).Detail.InnerText);
+                    m_objLogFile.Fatal(p_ClassName + " -> " + p_MethodName + "() : " + (((SoapException)p_ExObj).Detail?.InnerText ?? p_ExObj.Message));
                 }
                 else
                 {
@@ -131,8 +131,8 @@ namespace Logger
                 {
                     // For a SoapException, both the Detail text and Message are logged, joined by
                     // ":Or:".
-                    m_objLogFile.Error(p_ClassName + " -> " + p_MethodName + "() : '" + ((SoapException)p_ExObj).Detail.InnerText + ":Or:" + ((SoapException)p_ExObj).Message + "'");
-                    str_ErrorMsg = str_ErrorMsg + " || '" + ((SoapException)p_ExObj).Detail.InnerText + ":Or:" + ((SoapException)p_ExObj).Message + "' || ";
+                    m_objLogFile.Error(p_ClassName + " -> " + p_MethodName + "() : '" + ((SoapException)p_ExObj).Detail?.InnerText + ":Or:" + ((SoapException)p_ExObj).Message + "'");
+                    str_ErrorMsg = str_ErrorMsg + " || '" + ((SoapException)p_ExObj).Detail?.InnerText + ":Or:" + ((SoapException)p_ExObj).Message + "' || ";
                 }
                 else
                 {
@@ -266,16 +266,16 @@ namespace Logger
             try
             {
 
-                m_objLogFile.Error("");
+                m_objLogFile.Debug("");
                 string strErrorMessage;
                 if (p_ExObj.GetType() == typeof(SoapException))
                 {
-                    m_objLogFile.Error(p_ClassName + " -> " + p_MethodName + "() : '" + ((SoapException)p_ExObj).Detail.InnerText + ":Or:" + ((SoapException)p_ExObj).Message + "'");
-                    str_ErrorMsg = str_ErrorMsg + " || '" + ((SoapException)p_ExObj).Detail.InnerText + ":Or:" + ((SoapException)p_ExObj).Message + "' || ";
+                    m_objLogFile.Debug(p_ClassName + " -> " + p_MethodName + "() : '" + ((SoapException)p_ExObj).Detail?.InnerText + ":Or:" + ((SoapException)p_ExObj).Message + "'");
+                    str_ErrorMsg = str_ErrorMsg + " || '" + ((SoapException)p_ExObj).Detail?.InnerText + ":Or:" + ((SoapException)p_ExObj).Message + "' || ";
                 }
                 else
                 {
-                    m_objLogFile.Error(p_ClassName + " -> " + p_MethodName + "() : " + p_ExObj.Message);
+                    m_objLogFile.Debug(p_ClassName + " -> " + p_MethodName + "() : " + p_ExObj.Message);
                     str_ErrorMsg = str_ErrorMsg + " || " + p_ExObj.Message + " || ";
                 }
                 m_objLogFile.Debug("Stack Strace :: " + p_ExObj.StackTrace);

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using System.Web.Services.Protocols;
 using System.Windows.Forms;
 using NTFSLogAnalyzer.Model;
 using NTFSLogAnalyzer.Views;
@@ -193,11 +194,18 @@ namespace NTFSLogAnalyzer.Tests
             long written = File.Exists(errorLog) ? new FileInfo(errorLog).Length : 0;
             log4net.Config.XmlConfigurator.Configure(new FileInfo(Path.Combine(bin, "../../../../../src/NTFSLogAnalyzer/App.config")));
             BussinessLogicManager.ExportDataToCSV(Path.Combine(bin, "no such folder", "out.csv"), new System.Data.DataTable(), new System.Collections.ArrayList());
+            // A SOAP fault without a detail element is logged with its message.
+            SoapException soap = new SoapException("fault without detail", System.Xml.XmlQualifiedName.Empty);
+            BussinessLogicManager.m_objLogFile.LogError("Soap", "Error", soap);
+            BussinessLogicManager.m_objLogFile.LogFatal("Soap", "Fatal", soap);
 
             using (FileStream log = new FileStream(errorLog, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             {
                 log.Position = written;
-                Assert.Contains("CSVReport -> CreateCSVfile()", new StreamReader(log).ReadToEnd());
+                string text = new StreamReader(log).ReadToEnd();
+                Assert.Contains("CSVReport -> CreateCSVfile()", text);
+                Assert.Contains("Soap -> Error() : ':Or:fault without detail'", text);
+                Assert.Contains("Soap -> Fatal() : fault without detail", text);
             }
         }
     }
