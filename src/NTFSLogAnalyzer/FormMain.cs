@@ -184,9 +184,10 @@ namespace NTFSLogAnalyzer
         /// </summary>
         private void Deserialize(string SerPath)
         {
+            FileStream tmpFileStrm = null;
             try
             {
-                FileStream tmpFileStrm = new System.IO.FileStream(SerPath, FileMode.Open, FileAccess.Read);
+                tmpFileStrm = new System.IO.FileStream(SerPath, FileMode.Open, FileAccess.Read);
                 BinaryReader objReader = new BinaryReader(tmpFileStrm);
 
                 objReader.ReadString();
@@ -218,6 +219,11 @@ namespace NTFSLogAnalyzer
             {
                 m_objLogFile.LogError(CLS_NAME, "Deserialize", ex);
             }
+            finally
+            {
+                if (null != tmpFileStrm)
+                    tmpFileStrm.Close();
+            }
         }
 
         /// <summary>
@@ -226,9 +232,10 @@ namespace NTFSLogAnalyzer
         /// </summary>
         private void SerializeLogs(string SelDriveLetter, string SerPath)
         {
+            FileStream tmpFileStrm = null;
             try
             {
-                FileStream tmpFileStrm = new System.IO.FileStream(SerPath, System.IO.FileMode.Create,
+                tmpFileStrm = new System.IO.FileStream(SerPath, System.IO.FileMode.Create,
                                              System.IO.FileAccess.Write);
 
                 BinaryWriter objWriter = new BinaryWriter(tmpFileStrm);
@@ -257,6 +264,11 @@ namespace NTFSLogAnalyzer
             catch (Exception ex)
             {
                 m_objLogFile.LogError(CLS_NAME, "SerializeLogs", ex);
+            }
+            finally
+            {
+                if (null != tmpFileStrm)
+                    tmpFileStrm.Close();
             }
         }
         #endregion

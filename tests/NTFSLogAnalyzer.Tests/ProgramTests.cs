@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Web.Services.Protocols;
 using System.Windows.Forms;
@@ -31,15 +30,11 @@ namespace NTFSLogAnalyzer.Tests
         }
 
         /// <summary>
-        /// Opens FormMain and waits for its volume list. The program lists the volumes once a run,
-        /// before any scan completes and releases the manager's handler, so a released one is
-        /// replaced here as a new run of the program would have it.
+        /// Opens FormMain and waits for its volume list, which is also listed after an earlier
+        /// scan completed and released the manager's handler.
         /// </summary>
         public static FormMain OpenMain()
         {
-            FieldInfo handler = typeof(BussinessLogicManager).GetField("m_objPartitionHandler", BindingFlags.NonPublic | BindingFlags.Static);
-            if (null == handler.GetValue(null))
-                handler.SetValue(null, new NTFSLogParser.PartitionHandler());
             FormMain form = new FormMain();
             form.Show();
             Assert.True(Ui.WaitFor(() => Ui.Named<ListBox>(form, "listBoxVolumes").Items.Count > 0));
@@ -106,6 +101,30 @@ namespace NTFSLogAnalyzer.Tests
         }
 
         [Fact]
+        public void StartScan_KeepsAGroupForEachFileCreatedAtTheSameTime()
+        {
+            TestVolume volume = new TestVolume(Path.Combine(Volumes.Dir, "sametime"));
+            volume.Transaction(TestVolume.Op(2, TestVolume.FileRecord(70, TestVolume.ROOT, "a.txt", volume.Minute(1), TestVolume.ARCHIVE, TestVolume.ARCHIVE, false)));
+            volume.Transaction(TestVolume.Op(2, TestVolume.FileRecord(71, TestVolume.ROOT, "b.txt", volume.Minute(1), TestVolume.ARCHIVE, TestVolume.ARCHIVE, false)));
+            volume.WriteLog();
+            string volumes = Environment.GetEnvironmentVariable("NTFS_VOLUMES");
+            Environment.SetEnvironmentVariable("NTFS_VOLUMES", "E=" + volume.ImagePath);
+            DeleteSavedScans();
+            try
+            {
+                using (Ui ui = new Ui())
+                    Ui.Run(() => ScanToReport().Close());
+                Assert.Equal(2, BussinessLogicManager.m_dtblTransactions.Rows.Count);
+                Assert.Equal(2, BussinessLogicManager.m_DtblGrouped.Rows.Count);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("NTFS_VOLUMES", volumes);
+                DeleteSavedScans();
+            }
+        }
+
+        [Fact]
         public void StopScan_EndsTheScanAndANewOneCanStart()
         {
             DeleteSavedScans();
@@ -167,7 +186,8 @@ namespace NTFSLogAnalyzer.Tests
                 {
                     ScanToReport().Close();
                     Assert.True(ui.Saw("RecentCases"));
-                    Assert.True(ui.Saw(SysMessageClass.SCAN_COMPLETE));
+                    // Only this scan's screen answers its completion, not those of earlier scans.
+                    Assert.Single(ui.Dialogs, SysMessageClass.SCAN_COMPLETE);
                 });
         }
 

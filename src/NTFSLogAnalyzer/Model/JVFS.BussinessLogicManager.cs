@@ -230,11 +230,16 @@ namespace NTFSLogAnalyzer.Model
                 // bGWorkerThread_RunWorkerCompleted.
                 ANALYSIS_STOPPED = m_objPartitionHandler.StopAnalysis();
 
-                UnregisterWorkerThreadEvents();
+                // Only a stopped run lets go of its worker; one that could not be stopped keeps it,
+                // so its completion still arrives.
+                if (ANALYSIS_STOPPED)
+                {
+                    UnregisterWorkerThreadEvents();
 
-                // Dropping the reference makes StartAnalysis build a fresh worker; the running one
-                // keeps working until AnalyzeLogFile returns.
-                bGWorkerThread = null;
+                    // Dropping the reference makes StartAnalysis build a fresh worker; the running
+                    // one keeps working until AnalyzeLogFile returns.
+                    bGWorkerThread = null;
+                }
 
             }
             catch (Exception exp)
@@ -366,16 +371,16 @@ namespace NTFSLogAnalyzer.Model
 
             try
             {
-                // Keeps only the first row for each Created/ID pair. Deleted rows stay in Rows
-                // with state Deleted until AcceptChanges, so the count does not shrink while
-                // looping and Select skips them by default.
+                // Keeps only the first row for each Created/ID pair. A deleted row that was loaded
+                // stays in Rows with state Deleted until AcceptChanges and is skipped; Select skips
+                // such rows by default.
                 if (m_DtblGrouped != null && m_DtblGrouped.Rows.Count > 0)
                 {
                     for (int i = 0; i < m_DtblGrouped.Rows.Count; i++)
                     {
 
                         DataRow row = m_DtblGrouped.Rows[i];
-                        if (DBNull.Value != row["Created"] && DBNull.Value != row["ID"] &&
+                        if (DataRowState.Deleted != row.RowState && DBNull.Value != row["Created"] && DBNull.Value != row["ID"] &&
                             DBNull.Value != row["Operation"] &&
                             !String.IsNullOrEmpty((string)row["ID"]) && !String.IsNullOrEmpty((string)row["Operation"]))
                         {
@@ -502,13 +507,11 @@ namespace NTFSLogAnalyzer.Model
                 m_currCreated = (DateTime)oCreated;
                 m_currIdentifier = (string)oIdentifier;
 
-                // && binds tighter than ||, so this means: first record, or (timestamp changed and
-                // the inner test holds). The inner test is false only when both IDs are empty, so
-                // a record whose timestamp equals the previous one is skipped regardless of ID.
+                // First record, or the timestamp or the ID changed: only a record whose Created/ID
+                // pair equals the previous one's is skipped.
                 if (DateTime.Compare(DateTime.MinValue, m_prevCreated) == 0 ||
-                        DateTime.Compare(m_currCreated, m_prevCreated) != 0 &&
-                        (String.Empty != m_prevIdentifier ||
-                        m_prevIdentifier != m_currIdentifier))
+                        DateTime.Compare(m_currCreated, m_prevCreated) != 0 ||
+                        m_prevIdentifier != m_currIdentifier)
                 {
                     string strFilterGroupBy = String.Format(m_dtblTransactions.Locale, GroupByColNames[0] + " = '{0:o}'", m_currCreated) +
                               " AND " + GroupByColNames[1] +
@@ -567,10 +570,9 @@ namespace NTFSLogAnalyzer.Model
                         drows = m_dtblTransactions.Select(strFilterGroupBy, strOrderBy);
                     }
 
-                    // In the annotate branch drows is the existing group, so copyFirstRow still
-                    // runs and adds a duplicate; RemoveDupFrmGroupedTab is what removes such
-                    // repeats.
-                    if (drows != null && drows.Length > 0)
+                    // Only a transaction row starts a group; in the annotate branch drows is the
+                    // existing group, which is not copied again.
+                    if (drows != null && drows.Length > 0 && drows[0].Table == m_dtblTransactions)
                     {
                         copyFirstRow(drows[0]);
                     }
@@ -655,9 +657,9 @@ namespace NTFSLogAnalyzer.Model
                     {
 
                         string strSearchCon1 = String.Format(m_dtblTransactions.Locale, "Created = '{0:o}'", created);
-                        String strSearchCondition = strSearchCon1 + " AND Operation= '" + oper + "'";
+                        String strSearchCondition = strSearchCon1 + " AND Operation= '" + oper + "' AND ID = '" + rowFound["ID"] + "'";
                         // A record counts as duplicate when another one has the same exact
-                        // timestamp and operation, regardless of ID.
+                        // timestamp, operation and ID.
                         DataRow[] drowSearch = m_dtblTransactions.Select(strSearchCondition);
                         if (drowSearch.Length > 0)
                             bRetVal = true;
@@ -683,8 +685,9 @@ namespace NTFSLogAnalyzer.Model
             DataTable dtRetVal = null;
             try
             {
-                // Throws and returns null if the handler was released after a completed analysis
-                // and not yet recreated by StartAnalysis.
+                //recreate if released after a completed analysis
+                if (null == m_objPartitionHandler)
+                    m_objPartitionHandler = new PartitionHandler();
                 dtRetVal = m_objPartitionHandler.getAllDrivesInfo();
             }
             catch (Exception exp)

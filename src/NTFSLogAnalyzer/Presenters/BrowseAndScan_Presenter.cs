@@ -27,8 +27,8 @@ namespace NTFSLogAnalyzer.Presenters
         private static bool m_loadLogs = false;
 
         /// <summary>
-        /// Handlers are added on every call and removed only after a successful StopScan, so
-        /// repeated scans can fire the completion handler more than once.
+        /// Handlers are added on every call and removed when the scan completes or after a
+        /// successful StopScan.
         /// </summary>
         public void StartScan(string SelDriveLetter)
         {
@@ -67,10 +67,9 @@ namespace NTFSLogAnalyzer.Presenters
                     MailExaminer.Forms.RecentCases frm = new MailExaminer.Forms.RecentCases(dtblRecentLogs);
                     frm.ShowDialog();
 
-                    if (!frm.CancelClicked)
+                    //load logs from previous scan; one that cannot be read is scanned afresh
+                    if (!frm.CancelClicked && DeserializeLogs())
                     {
-                        //load logs from previous scan
-                        DeserializeLogs();
                         // A reload skips analysis, so completion is raised here directly;
                         // m_loadLogs is still true, so the results are not saved again.
                         BussinessLogicManager_analysisComplete();
@@ -96,6 +95,7 @@ namespace NTFSLogAnalyzer.Presenters
         /// </summary>
         private void SerializeLogs()
         {
+            FileStream fileStream = null;
             try
             {
                 string LogDirPath = getLogDirPath();
@@ -124,7 +124,7 @@ namespace NTFSLogAnalyzer.Presenters
                     dsLogs.Tables.Add(dtblGrouped);
                 }
 
-                FileStream fileStream = new FileStream(LogFilePath, FileMode.Create, FileAccess.Write);
+                fileStream = new FileStream(LogFilePath, FileMode.Create, FileAccess.Write);
 
                 dsLogs.WriteXml(fileStream, XmlWriteMode.WriteSchema);
 
@@ -134,6 +134,11 @@ namespace NTFSLogAnalyzer.Presenters
             }
             catch (Exception ex)
             { }
+            finally
+            {
+                if (null != fileStream)
+                    fileStream.Close();
+            }
         }
 
         /// <summary>
@@ -160,13 +165,15 @@ namespace NTFSLogAnalyzer.Presenters
 
         /// <summary>
         /// Replaces the manager's tables with those in the file at SysMessageClass.SEL_LOG_PATH. A
-        /// table missing from the file becomes null; on any error the old tables stay.
+        /// table missing from the file becomes null; on any error the old tables stay and false is
+        /// returned.
         /// </summary>
-        private void DeserializeLogs()
+        private bool DeserializeLogs()
         {
+            FileStream fileStream = null;
             try
             {
-                FileStream fileStream = new FileStream(SysMessageClass.SEL_LOG_PATH, FileMode.Open, FileAccess.Read);
+                fileStream = new FileStream(SysMessageClass.SEL_LOG_PATH, FileMode.Open, FileAccess.Read);
                 DataSet dsLogs = new DataSet();
 
                 XmlReader xmlReader = XmlReader.Create(fileStream);
@@ -185,9 +192,16 @@ namespace NTFSLogAnalyzer.Presenters
                 fileStream.Close();
                 fileStream = null;
                 dsLogs = null;
+                return true;
             }
             catch (Exception ex)
             { }
+            finally
+            {
+                if (null != fileStream)
+                    fileStream.Close();
+            }
+            return false;
         }
 
         /// <summary>
@@ -248,6 +262,7 @@ namespace NTFSLogAnalyzer.Presenters
         {
             try
             {
+                UnregisterEvents();
                 if (!m_loadLogs)
                 {
                     SerializeLogs();
