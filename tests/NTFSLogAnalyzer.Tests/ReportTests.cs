@@ -94,7 +94,7 @@ namespace NTFSLogAnalyzer.Tests
                     Assert.Equal(new[] { "Created report.txt" }, Timeline(timeline));
                     Activity report = Entries(timeline)[0];
                     Assert.Equal(m_volume.Time(2).ToLongDateString(), report.Controls["labelDate"].Text);
-                    Assert.Equal("ReadOnly,", report.Controls["labelAttributes"].Text);
+                    Assert.Equal("ReadOnly", report.Controls["labelAttributes"].Text);
 
                     tree.SelectedNode = tree.Nodes[0];
                     Assert.Equal(new[] { "Docs", "notes.txt", "O'Brien.txt" }, items.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Name"].Value));
@@ -120,6 +120,8 @@ namespace NTFSLogAnalyzer.Tests
 
                     Ui.Named<CheckBox>(view, "sysCheckBoxRenamed").Checked = true;
                     Assert.Equal(new[] { "todo.txt" }, Search(view, "notes"));
+                    Ui.Named<CheckBox>(view, "sysCheckBoxDeleted").Checked = true;
+                    Assert.Equal(new[] { "todo.txt", "temp.dat" }, Search(view, string.Empty));
                 });
         }
 

@@ -498,8 +498,9 @@ namespace NTFSLogAnalyzer.Views
                     if (!string.IsNullOrEmpty(searchText))
                     {
                         // The user text is placed inside '...' in a LIKE expression, so embedded
-                        // quotes must be doubled first.
-                        searchText = resolveSingleQuoteError(searchText);
+                        // quotes must be doubled first, and wildcards and brackets are bracketed
+                        // so that they match themselves.
+                        searchText = System.Text.RegularExpressions.Regex.Replace(resolveSingleQuoteError(searchText), @"[\[\]*%]", "[$0]");
                         // One text match is enough. It tests Name, ShortName, the old-name column
                         // and the folder path, each as a substring. The bracketed names allow
                         // column names that contain spaces.
@@ -568,7 +569,8 @@ namespace NTFSLogAnalyzer.Views
                 // added to them.
                 ClearGrid();
                 // Having all three kinds checked is treated as All and searches the grouped table.
-                // Otherwise the transactions table is searched for one kind only.
+                // Otherwise the transactions table is searched for each checked kind in turn, and
+                // the results add up in the grid.
                 if (sysCheckBoxShowAll.Checked
                     || (sysCheckBoxCreated.Checked && sysCheckBoxRenamed.Checked && sysCheckBoxDeleted.Checked))
                 {
@@ -576,8 +578,12 @@ namespace NTFSLogAnalyzer.Views
                 }
                 else
                 {
-                    //This will be executed if only one Checkbox is checked..
+                    //This will be executed if one or two Checkboxes are checked..
                     LoadSearchResult(BussinessLogicManager.m_dtblTransactions, searchString, this.sysDateTimePickerFrom.Value.Date, this.sysDateTimePickerTo.Value.Date, Operation);
+                    if (sysCheckBoxRenamed.Checked && BussinessLogicManager.OPERATION_RENAMED != Operation)
+                        LoadSearchResult(BussinessLogicManager.m_dtblTransactions, searchString, this.sysDateTimePickerFrom.Value.Date, this.sysDateTimePickerTo.Value.Date, BussinessLogicManager.OPERATION_RENAMED);
+                    if (sysCheckBoxDeleted.Checked && BussinessLogicManager.OPERATION_DELETED != Operation)
+                        LoadSearchResult(BussinessLogicManager.m_dtblTransactions, searchString, this.sysDateTimePickerFrom.Value.Date, this.sysDateTimePickerTo.Value.Date, BussinessLogicManager.OPERATION_DELETED);
                 }
             }
             catch (Exception ex)
@@ -1149,8 +1155,9 @@ namespace NTFSLogAnalyzer.Views
         {
             try
             {
-                // This adds a handler on every call. The handlers above pair each call with an
-                // earlier detach.
+                // Detaching first keeps a single handler, also after nested handler calls that
+                // re-attach more often than they detach.
+                this.sysCheckBoxShowAll.CheckedChanged -= new EventHandler(sysCheckBoxShowAll_CheckedChanged);
                 this.sysCheckBoxShowAll.CheckedChanged += new EventHandler(sysCheckBoxShowAll_CheckedChanged);
             }
             catch (Exception ex)

@@ -219,7 +219,14 @@ namespace NTFSLogAnalyzer.Views
                     panelTimeEvents.Controls.Clear();
                 }
                 if (null != m_flp)
+                {
+                    // The removed entries are disposed, so their handles do not pile up.
+                    Control[] arrEntries = new Control[m_flp.Controls.Count];
+                    m_flp.Controls.CopyTo(arrEntries, 0);
                     m_flp.Controls.Clear();
+                    foreach (Control entry in arrEntries)
+                        entry.Dispose();
+                }
                 if (null != m_arrListActivityCntrls && m_arrListActivityCntrls.Count > 0)
                     m_arrListActivityCntrls.Clear();
             }
@@ -280,14 +287,14 @@ namespace NTFSLogAnalyzer.Views
                     {
                         uint uiAtts = (uint)objAtts;
                         // Only three flags are shown. For example 2049 (ReadOnly 1 + Compressed
-                        // 2048) gives "ReadOnly,Compressed"; 3 gives "Hidden,ReadOnly," with a
-                        // trailing comma.
+                        // 2048) gives "ReadOnly,Compressed"; 3 gives "Hidden,ReadOnly".
                         if (CheckFor(uiAtts, FILE_ATTRIBUTE_HIDDEN))
                             objParams.m_Attributes += "Hidden,";
                         if (CheckFor(uiAtts, FILE_ATTRIBUTE_READONLY))
                             objParams.m_Attributes += "ReadOnly,";
                         if (CheckFor(uiAtts, FILE_ATTRIBUTE_COMPRESSED))
                             objParams.m_Attributes += "Compressed";
+                        objParams.m_Attributes = objParams.m_Attributes.TrimEnd(',');
                     }
 
                     //Initialize the current Activity Control                        
