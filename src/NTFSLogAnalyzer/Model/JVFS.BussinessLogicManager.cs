@@ -108,8 +108,8 @@ namespace NTFSLogAnalyzer.Model
         private static DateTime m_prevCreated = DateTime.MinValue;
         /// <summary>
         /// Current and previous Created/ID pair let AddRowToGroupedTab skip a record that repeats
-        /// the key of the one just handled. They are never reset between runs, so the first record
-        /// of a new run is compared with the last record of the previous run.
+        /// the key of the one just handled. StartAnalysis resets the previous pair, so the first
+        /// record of a new run is never compared with the last record of an earlier run.
         /// </summary>
         private static DateTime m_currCreated = DateTime.MinValue;
         private static string m_prevIdentifier = string.Empty;
@@ -188,6 +188,8 @@ namespace NTFSLogAnalyzer.Model
                 // Clearing instead of replacing keeps the same DataTable instances, so a grid
                 // already bound to them sees the new run.
                 InitTable(ref m_DtblGrouped);
+                m_prevCreated = DateTime.MinValue;
+                m_prevIdentifier = string.Empty;
 
                 if (null == bGWorkerThread)
                     bGWorkerThread = new BackgroundWorker();
