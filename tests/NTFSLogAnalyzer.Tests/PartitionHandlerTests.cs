@@ -27,20 +27,14 @@ namespace NTFSLogAnalyzer.Tests
         /// <summary>Analyzes p_volume as drive G and returns the operation and name of each row found</summary>
         private static List<string> AnalyzeAsG(TestVolume p_volume)
         {
-            string volumes = Environment.GetEnvironmentVariable("NTFS_VOLUMES");
-            Environment.SetEnvironmentVariable("NTFS_VOLUMES", "G=" + p_volume.ImagePath);
-            try
+            List<string> found = new List<string>();
+            Volumes.With("G=" + p_volume.ImagePath, () =>
             {
                 PartitionHandler handler = new PartitionHandler();
-                List<string> found = new List<string>();
                 handler.recordFound += row => found.Add(row["Operation"] + " " + row["Name"]);
                 Assert.True(Task.Run(() => handler.AnalyzeLogFile("G")).Wait(60000));
-                return found;
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("NTFS_VOLUMES", volumes);
-            }
+            });
+            return found;
         }
 
         private static Dictionary<string, object> Single(List<Dictionary<string, object>> rows, string operation, string name)

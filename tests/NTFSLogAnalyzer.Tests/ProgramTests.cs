@@ -107,21 +107,15 @@ namespace NTFSLogAnalyzer.Tests
             volume.Transaction(TestVolume.Op(2, TestVolume.FileRecord(70, TestVolume.ROOT, "a.txt", volume.Minute(1), TestVolume.ARCHIVE, TestVolume.ARCHIVE, false)));
             volume.Transaction(TestVolume.Op(2, TestVolume.FileRecord(71, TestVolume.ROOT, "b.txt", volume.Minute(1), TestVolume.ARCHIVE, TestVolume.ARCHIVE, false)));
             volume.WriteLog();
-            string volumes = Environment.GetEnvironmentVariable("NTFS_VOLUMES");
-            Environment.SetEnvironmentVariable("NTFS_VOLUMES", "E=" + volume.ImagePath);
             DeleteSavedScans();
-            try
+            Volumes.With("E=" + volume.ImagePath, () =>
             {
                 using (Ui ui = new Ui())
                     Ui.Run(() => ScanToReport().Close());
-                Assert.Equal(2, BussinessLogicManager.m_dtblTransactions.Rows.Count);
-                Assert.Equal(2, BussinessLogicManager.m_DtblGrouped.Rows.Count);
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("NTFS_VOLUMES", volumes);
-                DeleteSavedScans();
-            }
+            });
+            DeleteSavedScans();
+            Assert.Equal(2, BussinessLogicManager.m_dtblTransactions.Rows.Count);
+            Assert.Equal(2, BussinessLogicManager.m_DtblGrouped.Rows.Count);
         }
 
         [Fact]

@@ -30,5 +30,20 @@ namespace NTFSLogAnalyzer.Tests
                 return m_scenario;
             }
         }
+
+        /// <summary>Runs p_body with NTFS_VOLUMES set to p_volumes, then sets it back</summary>
+        public static void With(string p_volumes, Action p_body)
+        {
+            string volumes = Environment.GetEnvironmentVariable("NTFS_VOLUMES");
+            Environment.SetEnvironmentVariable("NTFS_VOLUMES", p_volumes);
+            try
+            {
+                p_body();
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("NTFS_VOLUMES", volumes);
+            }
+        }
     }
 }
