@@ -4,7 +4,6 @@ using System.Text;
 using System.Security.AccessControl;
 using System.Runtime.InteropServices;
 using Microsoft.Win32.SafeHandles;
-using NTFSLogParser;
 
 namespace NTFSLogParser
 {
@@ -66,7 +65,6 @@ namespace NTFSLogParser
 
         public Helper(IntPtr p_deviceHandle)
         {
-            m_DeviceHandle = IntPtr.Zero;
             m_ulCurrentHDDOffset = 0;
             m_ulMftOffset = 0;
             m_DeviceHandle = p_deviceHandle;
@@ -76,7 +74,6 @@ namespace NTFSLogParser
         {
             m_DeviceHandle = IntPtr.Zero;
             m_ulCurrentHDDOffset = 0;
-            m_ulMftOffset = 0;
             m_ulMftOffset = ulMftOffset;
         }
 
@@ -96,18 +93,18 @@ namespace NTFSLogParser
                 
                 // The shift left and back right keeps only the low 32 bits. For example,
                 // 0x1_0000_0400 gives low 0x400 and high 1.
-                ulong flags = amount << 32;
-                flags = flags >> 32;
-                UInt32 flags1 = Convert.ToUInt32(flags);
+                ulong ulLowPart = amount << 32;
+                ulLowPart = ulLowPart >> 32;
+                UInt32 uiLowPart = Convert.ToUInt32(ulLowPart);
 
-                ulong amt = amount >> 32;                
+                ulong ulHighPart = amount >> 32;                
                 // Convert.ToInt32 throws when the high part exceeds int.MaxValue; the catch logs
                 // it and the pointer and offset are left unchanged.
-                Int32 amt1 = Convert.ToInt32(amt);
+                Int32 iHighPart = Convert.ToInt32(ulHighPart);
 
                 unchecked
                 {
-                    UInt32 ret = (UInt32)SetFilePointer(ptr, flags1, &amt1, MoveFrom);
+                    UInt32 ret = (UInt32)SetFilePointer(ptr, uiLowPart, &iHighPart, MoveFrom);
 
                     // The tracked offset is only updated when this return value differs from
                     // 0xffffffff, the failure value. Any other MoveFrom value moves the pointer but
@@ -165,14 +162,12 @@ namespace NTFSLogParser
         {
             long lval = br.ReadInt64();
             DateTime dt = new DateTime();
-            bool bIsValid = true;
             try
             {
                 dt = DateTime.FromFileTime(lval);
             }
             catch (Exception)
             {
-                bIsValid = false;
             }
             return dt;
         }
@@ -274,7 +269,6 @@ namespace NTFSLogParser
                                         p_standInfo.n64Modify = br.ReadInt64();
                                         p_standInfo.n64Modfil = br.ReadInt64();
                                         p_standInfo.n64Access = br.ReadInt64();
-                                        p_standInfo.dwAttributes = 0;
                                         p_standInfo.dwAttributes = br.ReadUInt32();
                                     }
                                     else if (dwType == 0x30)
@@ -381,7 +375,7 @@ namespace NTFSLogParser
 
                     moveptr(m_DeviceHandle, ulNewPos, 0, ref m_ulCurrentHDDOffset);
 
-                    byte[] p_byteArr = new byte[1024];
+                    byte[] p_byteArr = new byte[Globals.FILE0_ENTRY_SIZE];
                     int iBytesRead = 0;
                     if (ReadFileWrapper(m_DeviceHandle, p_byteArr, out iBytesRead))
                     {
@@ -532,7 +526,7 @@ namespace NTFSLogParser
                     ulong lcn = (ulong)targetLcn;
                     // Clusters are treated as 0x1000 bytes plus a fixed 0x800; for example, lcn 2
                     // gives 10240 past the MFT offset.
-                    ulong ulNewPos = (ulong) (lcn * 0x1000) + (0x800);
+                    ulong ulNewPos = (lcn * 0x1000) + (0x800);
                     ulong ulNewPos1 = m_ulMftOffset + ulNewPos;
 
                     // The seek sets m_ulCurrentHDDOffset, which the read below then advances.
@@ -602,40 +596,40 @@ namespace NTFSLogParser
 
         internal bool isValidLongVal(long p_longVal)
         {
-            bool bValul = true;
+            bool bIsValid = true;
             try
             {
                 // A value with all of these mask bits set is rejected, so its timestamp is
                 // replaced with the standard information value.
                 long compVal = 9223090561878065152;
                 if ((p_longVal & compVal) == compVal)
-                    bValul = false;
+                    bIsValid = false;
             }
             catch (Exception ex)
             {
                 m_objLogFile.LogError(CName, "isValidLongVal", ex);
             }
-            return bValul;
+            return bIsValid;
         }
 
         internal bool isValidInodeNo(uint p_InodeNo)
         {
-            bool bValul = true;
+            bool bIsValid = true;
             try
             {
                 unchecked
                 {
                     // Rejects inode numbers whose top 16 bits are all set, such as 0xFFFF0001.
-                    uint compVal = (uint) 0xFFFF0000;
+                    uint compVal = 0xFFFF0000;
                     if ((p_InodeNo & compVal) == compVal)
-                        bValul = false;
+                        bIsValid = false;
                 }
             }
             catch (Exception ex)
             {
                 m_objLogFile.LogError(CName, "isValidInodeNo", ex);
             }
-            return bValul;
+            return bIsValid;
         }
 	}
 }

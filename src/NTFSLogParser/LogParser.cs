@@ -125,30 +125,30 @@ namespace NTFSLogParser
                     row["Target Logical Cluster No"] = this.m_binaryReader.ReadInt32();
                     this.m_memStrm.Position += 4L;
                     byte[] bt = null;
-                    int num3 = 0;
-                    int num4 = 0;
+                    int redoLength = 0;
+                    int undoLength = 0;
                     // If both lengths are zero but the client data is longer than the 40-byte
                     // header, everything after the header is treated as redo data.
-                    if ((((record.RedoLen == 0) && (record.UndoLen == 0)) && (record.ClientDataLen > 40L)))
+                    if ((((record.RedoLen == 0) && (record.UndoLen == 0)) && (record.ClientDataLen > REC_DATA_HEADER_SZ)))
                     {
-                        record.RedoLen = (ushort)(record.ClientDataLen - 40L);
+                        record.RedoLen = (ushort)(record.ClientDataLen - REC_DATA_HEADER_SZ);
                     }
                     if (record.RedoLen > 0)
                     {
-                        num3 = record.RedoLen;
+                        redoLength = record.RedoLen;
                         // A redo length larger than the client data is cut down to the bytes left
                         // after the redo offset and the undo part.
-                        if (num3 > record.ClientDataLen)
+                        if (redoLength > record.ClientDataLen)
                         {
-                            num3 = (int)(record.ClientDataLen - (record.RedoOffset + record.UndoLen));
+                            redoLength = (int)(record.ClientDataLen - (record.RedoOffset + record.UndoLen));
                         }
-                        if (num3 > record.ClientDataLen)
+                        if (redoLength > record.ClientDataLen)
                         {
                             this.m_memStrm.Position = offset + record.RedoOffset;
                         }
-                        if (num3 > 0)
+                        if (redoLength > 0)
                         {
-                            bt = this.m_binaryReader.ReadBytes(num3);
+                            bt = this.m_binaryReader.ReadBytes(redoLength);
                             if (((bt != null) && (bt.Length > 0)))
                             {
                                 this.ReadRecDataByOpcode(record.RedoOpcode, ref row, bt);
@@ -158,17 +158,17 @@ namespace NTFSLogParser
                     bt = null;
                     if (record.UndoLen > 0)
                     {
-                        num4 = record.UndoLen;
-                        if (num4 > record.ClientDataLen)
+                        undoLength = record.UndoLen;
+                        if (undoLength > record.ClientDataLen)
                         {
-                            num4 = (int)(record.ClientDataLen - (record.UndoOffset + num3));
+                            undoLength = (int)(record.ClientDataLen - (record.UndoOffset + redoLength));
                         }
                         // The undo data starts at its own offset, which is 8-byte aligned, so it
                         // need not follow the redo bytes directly.
                         this.m_memStrm.Position = offset + record.UndoOffset;
-                        if (num4 > 0)
+                        if (undoLength > 0)
                         {
-                            bt = this.m_binaryReader.ReadBytes(num4);
+                            bt = this.m_binaryReader.ReadBytes(undoLength);
                             if (((bt != null) && (bt.Length > 0)))
                             {
                                 // The undo bytes are also decoded by the redo opcode, so undo data
@@ -419,7 +419,6 @@ namespace NTFSLogParser
                 indexEntry.usSeqReuseCnt = br.ReadUInt16();
                 indexEntry.usRecSize = br.ReadUInt16();
                 memStrm.Position += 6L;
-                long readmore = indexEntry.usRecSize - memStrm.Position;
 
                 // The file-name attribute is decoded only when the entry's own size equals the
                 // payload length and the payload is longer than 72 bytes.
@@ -724,8 +723,7 @@ namespace NTFSLogParser
             byte[] pByteLogFileData = new byte[512];
             try
             {
-                int ipage = 1;
-                ipage = 2;
+                int ipage = 2;
 
                 // Scanning starts 8192 bytes past the log start, so the first two 4096-byte pages
                 // are not indexed. ipage begins at 2 to match.
@@ -980,7 +978,7 @@ namespace NTFSLogParser
                     recSize = this.m_binaryReader.ReadInt32();
                     // Unsigned LSNs make the >= 0 tests always true, so only lastLSN > 0 and
                     // recSize >= 40 actually filter here.
-                    if (0 < lastLSN && thisLSN >= 0 && prevLSN >= 0 && recSize >= 40)
+                    if (0 < lastLSN && thisLSN >= 0 && prevLSN >= 0 && recSize >= REC_DATA_HEADER_SZ)
                     {
                         this.m_memStrm.Position += 4L;
                         int unit = this.m_binaryReader.ReadInt32();
@@ -998,7 +996,7 @@ namespace NTFSLogParser
                             // header size is exactly 40, and recSize is at least that header size.
                             // The right side of the last test cancels seekStart and seekDelta, so
                             // it reduces to recHeadSz <= recSize.
-                            if (redo_op >= 0 && undo_op >= 0 && redo_op <= 34 && undo_op <= 34 && recHeadSz == 40 && seekStart + seekDelta + recHeadSz <= seekStart + seekDelta + recSize)
+                            if (redo_op >= 0 && undo_op >= 0 && redo_op <= 34 && undo_op <= 34 && recHeadSz == REC_DATA_HEADER_SZ && seekStart + seekDelta + recHeadSz <= seekStart + seekDelta + recSize)
                             {
                                 lPosToRecSzWrt = this.m_memStrm.Position - seekStart;
                                 // Rewinds to seekStart + 8, which skips the leading lastLSN field,
@@ -1088,7 +1086,7 @@ namespace NTFSLogParser
         {
             try
             {
-                if (attrFilename.FileNameLong != null || null != (string)attrFilename.FileName)
+                if (attrFilename.FileNameLong != null || null != attrFilename.FileName)
                 {
                     // Flag 0x10000000 marks a directory and 0x20 marks a file; IsDir is checked
                     // first.
@@ -1131,20 +1129,17 @@ namespace NTFSLogParser
                     }
 
                     rowToAdd["ID"] = p_uiUniqueID.ToString();
-                    if (null != (string)attrFilename.FileNameLong)
-                        rowToAdd["Name"] = (string)attrFilename.FileNameLong;
-                    if (null != (string)attrFilename.FileName)
-                        rowToAdd["ShortName"] = (string)attrFilename.FileName;
+                    if (null != attrFilename.FileNameLong)
+                        rowToAdd["Name"] = attrFilename.FileNameLong;
+                    if (null != attrFilename.FileName)
+                        rowToAdd["ShortName"] = attrFilename.FileName;
 
                     string p_Path = string.Empty;
                     // An offset of 0 means no parent, so Folder Path stays empty.
                     if (attrFilename.ParentFile0EntryOffset != 0)
                     {
                         this.getPathRoot(attrFilename.ParentFile0EntryOffset, ref p_Path, attrFilename.n64Create);
-                        if (null != (string)attrFilename.FileNameLong)
-                            rowToAdd["Folder Path"] = p_Path;
-                        else
-                            rowToAdd["Folder Path"] = p_Path;
+                        rowToAdd["Folder Path"] = p_Path;
                     }
                 }
             }
@@ -1164,7 +1159,7 @@ namespace NTFSLogParser
         {
             string strDI = ".";
             string strDriveSeperator = @":\";
-            byte[] byteData = new byte[1024];
+            byte[] byteData = new byte[Globals.FILE0_ENTRY_SIZE];
             int numBytes = 0;
             ulong ulMove = 0;
             try
@@ -1252,7 +1247,6 @@ namespace NTFSLogParser
                 indexEntry.usSeqReuseCnt = br.ReadUInt16();
                 indexEntry.usRecSize = br.ReadUInt16();
                 memStrm.Position += 6L;
-                long readmore = indexEntry.usRecSize - memStrm.Position;
 
                 if (((indexEntry.usRecSize == memStrm.Length) && (memStrm.Length > 72)))
                 {
