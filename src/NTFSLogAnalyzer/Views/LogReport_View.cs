@@ -621,9 +621,6 @@ namespace NTFSLogAnalyzer.Views
         {
             try
             {
-                string beginBracket = "[";
-                string endBracket = "]";
-
                 // The timeline is cleared on every selection change. With no selection, or with no
                 // matching transactions, it stays empty.
                 if (null != m_TimeLineSearchTab)
@@ -631,7 +628,6 @@ namespace NTFSLogAnalyzer.Views
                 if (sysDataGridViewData.SelectedRows != null && sysDataGridViewData.SelectedRows.Count > 0)
                 {
                     DataGridViewRow SelRow = sysDataGridViewData.SelectedRows[0];
-                    string FileName = string.Empty;
                     string FolderPath = string.Empty;
                     object ObjFolderPath = SelRow.Cells[BussinessLogicManager.FOLDERPATHCOL].Value;
                     if(null != ObjFolderPath && DBNull.Value != ObjFolderPath)
@@ -702,13 +698,10 @@ namespace NTFSLogAnalyzer.Views
             {
                 sysLblDesValue.Text = string.Empty;
                 DataRow[] SearchTransResult = null;
-                string SearchOr = " OR ";
                 string SearchAnd = " AND ";
                 string GreaterThanOrEq = " >= ";
                 string singleQuote = "'";
                 string LessThanOrEq = " <= ";
-
-                string searchForCreatedCriteria = string.Empty;
 
                 //Filter on the Date range for volume records
                 string filterOnDateRange = " ( ";
@@ -812,7 +805,6 @@ namespace NTFSLogAnalyzer.Views
                 // root store "C:\". The backslash is added so the filter matches.
                 if((treeViewVolume.Nodes.Count > 0) && (treeViewVolume.Nodes[0] == e.Node))
                     FullPath += @"\";
-                string rawPath = FullPath;
                 DataRow[] rows = null;
 
                 FullPath = resolveSingleQuoteError(FullPath);
@@ -1020,7 +1012,7 @@ namespace NTFSLogAnalyzer.Views
                     this.sysCheckBoxRenamed.Checked = false;
                 if (this.sysCheckBoxDeleted.Checked)
                     this.sysCheckBoxDeleted.Checked = false;
-                RegisterRemining();
+                RegisterRemaining();
 
                 // This also clears the grid when nothing at all is checked.
                 if (!CheckIfAllUnchecked())
@@ -1043,7 +1035,7 @@ namespace NTFSLogAnalyzer.Views
             }
         }
         #region Events Registering and Unregistering
-        private void RegisterRemining()
+        private void RegisterRemaining()
         {
             try
             {
@@ -1053,7 +1045,7 @@ namespace NTFSLogAnalyzer.Views
             }
             catch (Exception ex)
             { 
-                m_objLogFile.LogError(CLS_NAME, "RegisterRemining", ex); 
+                m_objLogFile.LogError(CLS_NAME, "RegisterRemaining", ex); 
             }
         }
         private void UnregisterRemaining()
