@@ -13,9 +13,6 @@ namespace Logger
         private log4net.ILog m_objLogFile;
         public ExceptionLogger(string LoggerName)
         {
-            m_objLogFile = log4net.LogManager.GetLogger("LuceneSearchEngine");
-            // This second lookup replaces the first, so only the logger named by LoggerName is
-            // ever written to.
             m_objLogFile = log4net.LogManager.GetLogger(LoggerName);
             ConfigureLogFile();
         }

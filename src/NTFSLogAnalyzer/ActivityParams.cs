@@ -44,13 +44,8 @@ namespace NTFSLogAnalyzer
 
         public ActivityParams(string p_Name,string p_Operation,string p_User,string p_Attribute)
         {
-            m_Name =string.Empty;
-            m_Operation = string.Empty;
-            m_User = string.Empty;
-            m_Attributes = string.Empty;
             m_OldName = string.Empty;
-            // Fields are first set to empty and then overwritten, so null arguments end up as
-            // null, not empty.
+            // Null arguments end up as null, not empty.
             m_Name = p_Name;
             m_Operation = p_Operation;
             m_User = p_User;

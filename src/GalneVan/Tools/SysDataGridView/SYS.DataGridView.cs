@@ -302,7 +302,6 @@ namespace GalneVan.Tools.SysDataGridView
         public void SysDataGridView_CellValueNeeded(object sender,
                 DataGridViewCellValueEventArgs e)
         {
-            int iIndex = 0;
             try
             {
 
