@@ -1293,7 +1293,7 @@ namespace NTFSLogAnalyzer.Views
         private void sysDataGridViewData_DataError(object sender, DataGridViewDataErrorEventArgs e)
         {
         }
-        #region File & FI;der Icon Code
+        #region File & Folder Icon Code
         public Icon GetFileIcon(string name, bool isFolder)
         {
             Icon Icon = null;
